@@ -123,7 +123,7 @@ public class BD_Controller : MonoBehaviour {
             float res = float.Parse(hs_get.text);
             if (postMyResult < res)
             {
-                StartCoroutine(PostScores(string.Empty, postMyResult));
+                StartCoroutine(PostScores(new string[] { "Easy", "Medium", "Hard" }[levelID], postMyResult));
             }
         }
     }

@@ -70,7 +70,7 @@ public class GUI_Controller : MonoBehaviour
         endTimeMenu.GetComponent<EndGameTime_Controller>().PushData(TimeLevelController.init.levelID, _value);
     }
 
-    public void UpdateTargets(int _all, int _do)
+    public void UpdateTargets(int _all, int _do = 0)
     {
         // Shown as done/all, for example 3/10.
         targetsHaveDoTxt.text = _do.ToString("0") + "/" + _all.ToString("0");
@@ -621,7 +621,7 @@ public class GUI_Controller : MonoBehaviour
         Ads_Controller.init.ShowRewardedAd(Ads_Controller.RType.gold);
     }
 
-    public void HideControllers(bool _n)
+    public void HideControllers(bool _n = false)
     {
         if (simCon != null)
         {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 using System.Collections;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.Advertisements;
@@ -191,6 +192,15 @@ public class Hungar_Camera : MonoBehaviour
     }
 
     /// <summary>
+    /// The garage's play buttons: saves, then loads the level scene _scene.
+    /// </summary>
+    public void LoadLevel(string _scene)
+    {
+        Core.SaveData();
+        SceneManager.LoadScene(_scene);
+    }
+
+    /// <summary>
     /// Scales the message in over about 1/3 s, holds it 2 s, and scales it out over about 1 s.
     /// Lerping from the current scale makes both phases ease.
     /// </summary>
@@ -213,13 +223,12 @@ public class Hungar_Camera : MonoBehaviour
     /// <summary>
     /// _num picks which counter animates: 0 money, 1 gold, 2 boxes.
     /// </summary>
-    public void SuccesfullBuy(int oldMoney, int _num)
+    public void SuccesfullBuy(int oldMoney, int _num = 0)
     {
-        oldMoney = 925252525;
         StartCoroutine(UpdatePlayerAnimation(oldMoney, _num));
     }
 
-    public void ErrorBuy(int _num)
+    public void ErrorBuy(int _num = 0)
     {
         StartCoroutine(ErrorBuyPlayerPanelAnimation(_num));
     }

@@ -100,7 +100,7 @@ public class TimeLevelController : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1);
 		GUI_Controller.init.ShowEndGameMenuTimeLevel(timer);
-		if (timer < PlayerPrefs.GetFloat("TimeLevel" + levelID))
+		if (!PlayerPrefs.HasKey("TimeLevel" + levelID) || timer < PlayerPrefs.GetFloat("TimeLevel" + levelID))
 		{
 			PlayerPrefs.SetFloat("TimeLevel" + levelID, timer);
 		}

@@ -1,0 +1,50 @@
+// Stand-in for Unity's immediate-mode GUI (GUI, GUIStyle) and Gizmos: nothing is drawn.
+namespace UnityEngine
+{
+    /// <summary>Draws nothing; a button reports a click when its text equals clicked.</summary>
+    public static class GUI
+    {
+        /// <summary>Stand-in only: the label of the button the host clicks during this frame's OnGUI.</summary>
+        public static string clicked;
+        public static Color color = Color.white;
+
+        public static void Label(Rect _position, string _text) { }
+        public static void Label(Rect _position, string _text, GUIStyle _style) { }
+
+        public static bool Button(Rect _position, string _text)
+        {
+            return clicked != null && clicked == _text;
+        }
+
+        public static bool Button(Rect _position, string _text, GUIStyle _style)
+        {
+            return Button(_position, _text);
+        }
+    }
+
+    /// <summary>Text look of a GUI element; plain data.</summary>
+    [System.Serializable]
+    public class GUIStyle
+    {
+        public int fontSize;
+        public GUIStyleState normal = new GUIStyleState();
+    }
+
+    [System.Serializable]
+    public class GUIStyleState
+    {
+        public Color textColor = Color.black;
+    }
+
+    /// <summary>Editor drawing aids; all no-ops.</summary>
+    public static class Gizmos
+    {
+        public static Color color = Color.white;
+
+        public static void DrawWireSphere(Vector3 _center, float _radius) { }
+        public static void DrawSphere(Vector3 _center, float _radius) { }
+        public static void DrawLine(Vector3 _from, Vector3 _to) { }
+        public static void DrawWireCube(Vector3 _center, Vector3 _size) { }
+        public static void DrawCube(Vector3 _center, Vector3 _size) { }
+    }
+}
