@@ -10,51 +10,24 @@ using UnityEngine.UI;
 /// levels). The ground is a flat box tagged "Ground" whose top is y 0; the player's gun stands at the
 /// origin facing +z. Enemy tanks come from five spawn points 90 to 110 ahead (bearings 0, -11.3,
 /// 11.3, -20, 20 degrees) and drive straight at the gun, so a tank keeps its bearing; a drag of
-/// 10 pixels turns the gun 1 degree. Values picked here (no file gives them): guns as in the garage
-/// (100/150/200/300 damage, 1000/1200/1500/2000 hp) reloading in 3/2.8/2.6/2.4 s; the seven enemy
-/// types in <see cref="tanks"/>; a tank is 3 wide, 2.1 high, 5.2 long; waves every 5 s; timed-level
-/// targets are light tanks (2 shots of gun 0) and motorcycles (1 shot).
+/// 10 pixels turns the gun 1 degree. Values picked here (no file gives them): the guns of
+/// <see cref="GarageScenes.Gun"/>; the seven enemy types in <see cref="tanks"/>; a tank is 3 wide, 2.1
+/// high, 5.2 long; timed-level targets are light tanks (2 shots of gun 0) and motorcycles (1 shot).
 /// </summary>
 public static class BattleScenes
 {
-    /// <summary>One enemy type: pool id (= ID), kind (0 moto, 1 standart, 2 artillery), hp, armour,
-    /// shooting range, damage, top speed, shell kind.</summary>
-    private struct TankSpec
+    /// <summary>The seven enemy types, ID 1..7 (tankKilledByTypes has seven counters): kind (0 moto,
+    /// 1 standart, 2 artillery), hp, armour, shooting range, damage, top speed in tenths, shell kind.</summary>
+    private static readonly int[][] tanks =
     {
-        public int id, type, hp, armor, range, shell;
-        public float dmg, speed;
-
-        public TankSpec(int _id, int _type, int _hp, int _armor, int _range, float _dmg, float _speed, int _shell)
-        {
-            id = _id;
-            type = _type;
-            hp = _hp;
-            armor = _armor;
-            range = _range;
-            dmg = _dmg;
-            speed = _speed;
-            shell = _shell;
-        }
-    }
-
-    /// <summary>The seven enemy types (tankKilledByTypes has seven counters, ID 1..7).</summary>
-    private static readonly TankSpec[] tanks =
-    {
-        new TankSpec(1, 0, 100, 0, 30, 25, 5f, 0),
-        new TankSpec(2, 1, 160, 20, 40, 50, 3.5f, 1),
-        new TankSpec(3, 1, 250, 30, 40, 60, 3f, 2),
-        new TankSpec(4, 1, 350, 40, 40, 70, 2.5f, 2),
-        new TankSpec(5, 1, 450, 50, 45, 80, 2f, 3),
-        new TankSpec(6, 1, 550, 60, 45, 90, 1.8f, 3),
-        new TankSpec(7, 2, 220, 10, 80, 150, 1.5f, 4),
+        new[] { 0, 100, 0, 30, 25, 50, 0 },
+        new[] { 1, 160, 20, 40, 50, 35, 1 },
+        new[] { 1, 250, 30, 40, 60, 30, 2 },
+        new[] { 1, 350, 40, 40, 70, 25, 2 },
+        new[] { 1, 450, 50, 45, 80, 20, 3 },
+        new[] { 1, 550, 60, 45, 90, 18, 3 },
+        new[] { 2, 220, 10, 80, 150, 15, 4 },
     };
-
-    /// <summary>The layer of the player's gun, left out of its own shots.</summary>
-    private const int PlayerLayer = 9;
-
-    /// <summary>Damage and hp of guns 0..3.</summary>
-    private static readonly int[] gunDmg = { 100, 150, 200, 300 };
-    private static readonly int[] gunHp = { 1000, 1200, 1500, 2000 };
 
     /// <summary>The endless battle: the spawner with its wave pools and spawn points, the GUI, the
     /// cameras, the HP-bar canvas, the tutorial overlay while "Tut" is not 2 (unless the garage's came
@@ -62,7 +35,7 @@ public static class BattleScenes
     public static void Level()
     {
         World(true);
-        Gui(false);
+        Gui();
         Cameras();
         CommonPools();
         BattlePools();
@@ -87,14 +60,12 @@ public static class BattleScenes
         Transform t34Point = Build.Go("T34Point").transform;
         t34Point.position = new Vector3(6, 0, 5);
         Build.Set(spawner, "t34Point", t34Point);
-        Build.Set(spawner, "wavePause", 5f);
-        Build.Set(spawner, "mineRadius", 3f);
 
         // The garage's overlay comes along into the battle (DontDestroyOnLoad); a second one would
-        // start the tanks twice.
+        // start the tanks twice. Hiding the panels (a null first one) starts the tanks.
         if (PlayerPrefs.GetInt("Tut") != 2 && UnityEngine.Object.FindObjectOfType<TutCanvas_Controller>() == null)
         {
-            TutorialOverlay();
+            GarageScenes.Tutorial(new[] { "TutAim", "TutShoot", "TutItems" }, new GameObject[1], "SkipTutBtn").windows[0].SetActive(true);
         }
     }
 
@@ -104,14 +75,14 @@ public static class BattleScenes
     public static void TimeLevel(int _id)
     {
         World(false);
-        Gui(true);
+        Gui();
         Cameras();
         CommonPools();
         Build.Add<BD_Controller>("BD");
 
         TimeLevelController level = Build.Add<TimeLevelController>("TimeLevel");
         level.levelID = (byte)_id;
-        Build.Set(level, "gunPosition", Build.Go("GunPosition").transform);
+        Build.Fill(level);
 
         // Targets: x, z and type (1 motorcycle, 2 light tank); level 2's drive in and out along
         // the line from the gun, so each keeps its bearing.
@@ -128,7 +99,7 @@ public static class BattleScenes
             Transform root = Build.Go("Target" + i).transform;
             root.position = at;
             root.rotation = Quaternion.LookRotation(-at);
-            TankObject(root, tanks[(int)targets[i][2] - 1], 0, true);
+            TankObject(root, (int)targets[i][2], 0, true);
             // Every target has a path (a track hit pauses it); only level 2 plays them.
             DOTweenPath path = root.gameObject.AddComponent<DOTweenPath>();
             if (_id == 2)
@@ -138,8 +109,6 @@ public static class BattleScenes
             }
         }
     }
-
-    // ------------------------------------------------------------------ world
 
     /// <summary>The flat ground: a box tagged "Ground" whose top is y 0, hit by taps and missed shots;
     /// in the endless battle also a lake (Water_Controller) and the day-time lights (Time_Controller).</summary>
@@ -154,12 +123,9 @@ public static class BattleScenes
             return;
         }
         Water_Controller water = Build.Add<Water_Controller>("Water");
-        water.transform.position = new Vector3(-150, -0.2f, 200);
         Build.Set(water, "myRenderer", water.gameObject.AddComponent<MeshRenderer>());
         Build.Set(water, "speed", 0.05f);
-        Time_Controller time = Build.Add<Time_Controller>("DayTime");
-        Build.Set(time, "extraLights", new[] { Build.Add<Light>("Lamp0", time.transform).gameObject,
-            Build.Add<Light>("Lamp1", time.transform).gameObject });
+        Build.Add<Time_Controller>("DayTime");
     }
 
     /// <summary>The camera rig (CameraController, following the gun): the main camera 1.2 above and 3
@@ -171,11 +137,9 @@ public static class BattleScenes
         CameraController cam = Build.Add<CameraController>("Cameras");
         Camera main = Build.Add<Camera>("MainCamera", cam.transform);
         main.gameObject.tag = "MainCamera";
-        main.gameObject.AddComponent<AudioListener>();
         main.transform.localPosition = new Vector3(0, 1.2f, -3);
         Camera scope = Build.Add<Camera>("ScopeCamera", cam.transform);
         scope.transform.localPosition = new Vector3(0, 1.2f, 1);
-        scope.fieldOfView = 20;
         scope.gameObject.SetActive(false);
         Transform top = Build.Go("TopView").transform;
         top.position = new Vector3(0, 100, 50);
@@ -183,48 +147,13 @@ public static class BattleScenes
         Build.Set(cam, "mainCam", main);
         Build.Set(cam, "scopeCam", scope);
         Build.Set(cam, "topView", top);
-
-        GameObject world = Build.Go("WorldCanvas");
-        world.AddComponent<Canvas>();
-        world.AddComponent<WorldCanvas_Controller>();
+        Build.Add<WorldCanvas_Controller>("WorldCanvas");
     }
 
-    /// <summary>The battle's tutorial overlay: TutCanvas_Controller (panelsTOHide[0] null: hiding the
-    /// panels starts the tanks) with Tutorial, three windows (the first shown), skip and next buttons.</summary>
-    private static void TutorialOverlay()
-    {
-        TutCanvas_Controller tut = Build.Add<TutCanvas_Controller>("TutCanvas");
-        tut.gameObject.AddComponent<Canvas>();
-        tut.gameObject.AddComponent<Tutorial>();
-        string[] names = { "TutAim", "TutShoot", "TutItems" };
-        tut.windows = new GameObject[names.Length];
-        for (int i = 0; i < names.Length; i++)
-        {
-            tut.windows[i] = Build.Go(names[i], tut.transform);
-            Build.Add<Text>(names[i] + "Text", tut.windows[i].transform);
-            tut.windows[i].SetActive(i == 0);
-        }
-        tut.panelsTOHide = new GameObject[1];
-        tut.helper = Build.Go("Helper", tut.transform);
-        tut.helper.AddComponent<Animation>();
-        Button skip = Btn("SkipTutBtn", tut.transform);
-        Build.Add<Text>("SkipTutText", skip.transform);
-        skip.onClick.AddListener(tut.SkipTutorial);
-        tut.skipBtn = skip.gameObject;
-        Button next = Btn("NextStageBtn", tut.transform);
-        Build.Add<Text>("NextStageText", next.transform);
-        next.onClick.AddListener(tut.NextStage);
-        tut.nextStageBtn = next.gameObject;
-        tut.myDialog = Build.Add<Dialog_Controller>("Dialog", tut.transform);
-        tut.dCon = tut.myDialog;
-    }
-
-    // ------------------------------------------------------------------ GUI
-
-    /// <summary>The battle canvas with GUI_Controller and every serialized part of it, both control
-    /// layouts (the same button names, only one survives Awake), the pause menu, the end-of-round
-    /// panel and the timed-level parts.</summary>
-    private static GUI_Controller Gui(bool _time)
+    /// <summary>The battle canvas with GUI_Controller: both control layouts (the same button names, only
+    /// one survives Awake), the pause menu, the end-of-round panel and the timed-level parts; Fill
+    /// makes the parts nothing reads.</summary>
+    private static void Gui()
     {
         Transform canvas = Build.Add<Canvas>("Canvas").transform;
         GUI_Controller gui = Build.Add<GUI_Controller>("GUI", canvas);
@@ -238,15 +167,13 @@ public static class BattleScenes
             con.SetActive(false);
             string suffix = layout == "SimCon" ? "" : "Arcade";
             Build.Set(gui, layout == "SimCon" ? "simCon" : "arcCon", con);
-            Button shoot = Btn("ShootBtn", con.transform);
+            Button shoot = Build.Add<Button>("ShootBtn", con.transform);
             Build.Set(gui, "shootBtn" + suffix, shoot);
-            Build.Set(gui, "scopeBtn" + suffix, Btn("ScopeBtn", con.transform));
-            Image fill = Build.Add<Image>("ShootReload", shoot.transform);
-            fill.fillAmount = 1;
-            Build.Set(gui, "shootBtnImg" + suffix, fill);
+            Build.Set(gui, "scopeBtn" + suffix, Build.Add<Button>("ScopeBtn", con.transform));
+            Build.Set(gui, "shootBtnImg" + suffix, Build.Add<Image>("ShootReload", shoot.transform));
             Build.Set(gui, "shootBtnIcon" + suffix, Build.Add<Image>("ShootIcon", shoot.transform));
         }
-        Btn("PauseBtn", controls.transform).onClick.AddListener(() => gui.GamePause(true));
+        Build.Button("PauseBtn", controls.transform, () => gui.GamePause(true));
 
         // Shells: a button, a mark and a count for each of the four.
         GameObject[] marks = new GameObject[4];
@@ -255,12 +182,11 @@ public static class BattleScenes
         for (int i = 0; i < 4; i++)
         {
             int n = i;
-            Button b = Btn("ShellBtn" + i, controls.transform);
-            b.onClick.AddListener(() => gui.SwitchShellType(n));
+            Button b = Build.Button("ShellBtn" + i, controls.transform, () => gui.SwitchShellType(n));
             marks[i] = Build.Go("ShellMark" + i, b.transform);
             marks[i].SetActive(i == 0);
             counts[i] = Build.Add<Text>("ShellCount" + i, b.transform);
-            sprites[i] = Art<Sprite>("Shell" + i);
+            sprites[i] = new Sprite { name = "Shell" + i };
         }
         Build.Set(gui, "shellMarks", marks);
         Build.Set(gui, "shellCountText", counts);
@@ -274,27 +200,13 @@ public static class BattleScenes
         Text[] itemCounts = new Text[4];
         for (int i = 0; i < 4; i++)
         {
-            Action use = uses[i];
-            itemBtns[i] = Btn(items[i] + "Btn", controls.transform);
-            itemBtns[i].onClick.AddListener(() => use());
+            itemBtns[i] = Build.Button(items[i] + "Btn", controls.transform, uses[i]);
             itemImgs[i] = Build.Add<Image>(items[i] + "Cooldown", itemBtns[i].transform);
-            itemImgs[i].fillAmount = 1;
             itemCounts[i] = Build.Add<Text>(items[i] + "Count", itemBtns[i].transform);
         }
         Build.Set(gui, "itemsImages", itemImgs);
         Build.Set(gui, "itemsBtns", itemBtns);
         Build.Set(gui, "itemsCount", itemCounts);
-
-        // Leaves the top view without using the item.
-        GameObject back = Btn("BackFromTopBtn", g).gameObject;
-        back.GetComponent<Button>().onClick.AddListener(() =>
-        {
-            CameraController.init.CamBack();
-            gui.ReturnInterface();
-            back.SetActive(false);
-        });
-        back.SetActive(false);
-        Build.Set(gui, "backFromTopBtn", back);
 
         GameObject scope = Build.Go("Scope", g);
         scope.SetActive(false);
@@ -307,9 +219,6 @@ public static class BattleScenes
         Build.Set(gui, "myScopeSlider", zoom);
 
         Build.Set(gui, "hpText", Build.Add<Text>("HpText", g));
-        Build.Set(gui, "dmgPanel", Build.Go("DmgPanel", g));
-        Build.Set(gui, "msgTransform", Build.Add<RectTransform>("Messages", g).transform);
-        Build.Set(gui, "sidePanelAnim", Build.Add<Animation>("SidePanel", g));
         Build.Set(gui, "leftPanelAnim", Build.Add<Animation>("LeftPanel", g));
 
         GameObject quest = Build.Go("QuestPanel", g);
@@ -320,9 +229,9 @@ public static class BattleScenes
 
         // Pause menu.
         GameObject pause = Build.Go("PauseMenu", g);
-        Btn("ResumeBtn", pause.transform).onClick.AddListener(() => gui.GamePause(false));
-        Btn("RestartBtn", pause.transform).onClick.AddListener(gui.RestartRound);
-        Btn("MenuBtn", pause.transform).onClick.AddListener(gui.GoMainMenu);
+        Build.Button("ResumeBtn", pause.transform, () => gui.GamePause(false));
+        Build.Button("RestartBtn", pause.transform, gui.RestartRound);
+        Build.Button("MenuBtn", pause.transform, gui.GoMainMenu);
         Toggle sound = Build.Add<Toggle>("SoundToggle", pause.transform);
         sound.isOn = true;
         sound.onValueChanged.AddListener(gui.VolumeOnOff);
@@ -330,27 +239,20 @@ public static class BattleScenes
         pause.SetActive(false);
         Build.Set(gui, "pauseMenu", pause);
 
-        // Endless parts and the end-of-round panel.
+        // Endless parts and the end-of-round panel; GUI_Controller shows one of them and the time parts.
         GameObject endless = Build.Go("EndlessMode", g);
-        endless.SetActive(!_time);
         Build.Set(gui, "endlessGO", endless);
         Build.Set(gui, "tanksDestrTxt", Build.Add<Text>("TanksDestroyed", endless.transform));
         Build.Set(gui, "endGameMenu", EndGamePanel(gui, g));
 
         // Timed-level parts.
         GameObject time = Build.Go("TimeMode", g);
-        time.SetActive(_time);
         Build.Set(gui, "timeGO", time);
-        Text startTimer = Build.Add<Text>("StartTimer", time.transform);
-        startTimer.gameObject.SetActive(false);
-        Build.Set(gui, "startTimerTxt", startTimer);
         Build.Set(gui, "timerTimeLevel", Build.Add<Text>("Timer", time.transform));
         Build.Set(gui, "targetsHaveDoTxt", Build.Add<Text>("Targets", time.transform));
-        Text extra = Build.Add<Text>("ExtraSeconds", time.transform);
-        extra.gameObject.SetActive(false);
-        Build.Set(gui, "extraSeconds", extra.gameObject);
+        Build.Set(gui, "extraSeconds", Build.Add<Text>("ExtraSeconds", time.transform).gameObject);
         Build.Set(gui, "endTimeMenu", EndTimePanel(gui, g));
-        return gui;
+        Build.Fill(gui);
     }
 
     /// <summary>The end-of-round panel (inactive): kills by type, stats, boxes, its buttons.</summary>
@@ -371,22 +273,24 @@ public static class BattleScenes
             statTxts[i] = Build.Add<Text>(stats[i], panel.transform);
         }
         Build.Set(end, "statsTxt", statTxts);
-        Build.Set(end, "expirienceBar", Build.Add<Image>("ExpBar", panel.transform));
         GameObject boxes = Build.Go("Boxes", panel.transform);
         boxes.AddComponent<Animation>();
         Build.Set(end, "boxTxt", Build.Add<Text>("BoxCount", boxes.transform));
-        Build.Set(end, "topText", Build.Add<Text>("RewardTitle", panel.transform));
-        Build.Set(end, "rewVideo", Build.Add<Text>("RewardVideoText", panel.transform));
-        Build.Set(end, "animatedElements", new[] { statTxts[0].gameObject.AddComponent<Animation>(),
-            statTxts[1].gameObject.AddComponent<Animation>(), statTxts[2].gameObject.AddComponent<Animation>() });
-        Btn("AgainBtn", panel.transform).onClick.AddListener(_gui.RestartRound);
-        Btn("GarageBtn", panel.transform).onClick.AddListener(_gui.GoMainMenu);
-        Btn("RewardAdBtn", panel.transform).onClick.AddListener(_gui.ShowAdWithReward);
-        panel.SetActive(false);
-        return panel;
+        Build.Fill(end);
+        return EndButtons(_gui, panel);
     }
 
-    /// <summary>The timed level's end panel (inactive): medals gold, silver, bronze, none; time.</summary>
+    /// <summary>An end panel's buttons; the panel starts hidden.</summary>
+    private static GameObject EndButtons(GUI_Controller _gui, GameObject _panel)
+    {
+        Build.Button("AgainBtn", _panel.transform, _gui.RestartRound);
+        Build.Button("GarageBtn", _panel.transform, _gui.GoMainMenu);
+        Build.Button("RewardAdBtn", _panel.transform, _gui.ShowAdWithReward);
+        _panel.SetActive(false);
+        return _panel;
+    }
+
+    /// <summary>The timed level's end panel (inactive): medals gold, silver, bronze, none.</summary>
     private static GameObject EndTimePanel(GUI_Controller _gui, Transform _parent)
     {
         GameObject panel = Build.Go("EndTimeMenu", _parent);
@@ -398,17 +302,9 @@ public static class BattleScenes
             medals[i] = Build.Go(names[i], panel.transform);
         }
         Build.Set(end, "medals", medals);
-        Build.Set(end, "timeTxt", Build.Add<Text>("YourTime", panel.transform));
-        Build.Set(end, "topText", Build.Add<Text>("TimeRewardTitle", panel.transform));
-        Build.Set(end, "adsTxt", Build.Add<Text>("TimeRewardVideoText", panel.transform));
-        Btn("AgainBtn", panel.transform).onClick.AddListener(_gui.RestartRound);
-        Btn("GarageBtn", panel.transform).onClick.AddListener(_gui.GoMainMenu);
-        Btn("RewardAdBtn", panel.transform).onClick.AddListener(_gui.ShowAdWithReward);
-        panel.SetActive(false);
-        return panel;
+        Build.Fill(end);
+        return EndButtons(_gui, panel);
     }
-
-    // ------------------------------------------------------------------ pools
 
     /// <summary>Pools both kinds of battle use: guns 1000..1003, effects, tracers, pop-ups, HP bars,
     /// enemy tanks and their wrecks.</summary>
@@ -416,7 +312,7 @@ public static class BattleScenes
     {
         for (int i = 0; i < 4; i++)
         {
-            Build.Pool(1000 + i, GunPrefab(i));
+            Build.Pool(1000 + i, GarageScenes.Gun(i));
         }
         // Effects: 103 shell on the player, 104 explosion, 111 fire, 112 bullet on ground,
         // 113 bullet on the player, 116 stone, 117 sand, 118 ammo rack.
@@ -467,21 +363,20 @@ public static class BattleScenes
         Build.Add<Text>("MessageText", msg.transform);
         Build.Pool(506, msg);
 
-        foreach (TankSpec t in tanks)
+        for (int id = 1; id <= tanks.Length; id++)
         {
-            Build.Pool(t.id, TankObject(Build.Prefab("Tank" + t.id).transform, t, 0, false).gameObject);
-            Build.Pool(t.id + 60, Build.Prefab("Wreck" + t.id));
-            if (t.type != 1)
+            Build.Pool(id, TankObject(Build.Prefab("Tank" + id).transform, id, 0, false).gameObject);
+            Build.Pool(id + 60, Build.Prefab("Wreck" + id));
+            if (tanks[id - 1][0] != 1)
             {
                 // Dead motorcycles and artillery go back to pool ID + 40.
-                Build.Pool(t.id + 40, TankObject(Build.Prefab("Tank" + (t.id + 40)).transform, t, 0, false).gameObject);
+                Build.Pool(id + 40, TankObject(Build.Prefab("Tank" + (id + 40)).transform, id, 0, false).gameObject);
             }
         }
         // Elite standart tanks (level 1) in pool ID + 5: types 3..6 (type 2 would clash with 7).
-        for (int i = 2; i < 6; i++)
+        for (int id = 3; id <= 6; id++)
         {
-            TankSpec t = tanks[i];
-            Build.Pool(t.id + 5, TankObject(Build.Prefab("EliteTank" + t.id).transform, t, 1, false).gameObject);
+            Build.Pool(id + 5, TankObject(Build.Prefab("EliteTank" + id).transform, id, 1, false).gameObject);
         }
     }
 
@@ -490,11 +385,7 @@ public static class BattleScenes
     private static void BattlePools()
     {
         GameObject plane = Build.Prefab("Plane");
-        Aeroplane_Controller air = plane.AddComponent<Aeroplane_Controller>();
-        Build.Set(air, "speed", 50f);
-        Build.Set(air, "killRadius", 10f);
-        Build.Set(air, "hitRadius", 30f);
-        Build.Set(air, "flyAway", 2f);
+        plane.AddComponent<Aeroplane_Controller>();
         Build.Pool(1500, plane);
         Build.Pool(1501, Build.Prefab("Mine"));
         GameObject t34 = Build.Prefab("T34");
@@ -502,69 +393,20 @@ public static class BattleScenes
         BoxCollider box = t34.AddComponent<BoxCollider>();
         box.center = new Vector3(0, 0.75f, 0);
         box.size = new Vector3(3, 1.5f, 5);
-        T34_Controller ally = t34.AddComponent<T34_Controller>();
-        Build.Set(ally, "maxHp", 300f);
-        Build.Set(ally, "dmg", 30);
-        Build.Set(ally, "shootDistance", 60f);
-        Build.Set(ally, "shootDelay", 3f);
+        t34.AddComponent<T34_Controller>();
         Build.Pool(1502, t34);
         GameObject katusha = Build.Prefab("Katusha");
-        Katusha_Controller k = katusha.AddComponent<Katusha_Controller>();
-        Build.Set(k, "rockets", 8);
-        Build.Set(k, "interval", 0.25f);
-        Build.Set(k, "range", 40f);
+        katusha.AddComponent<Katusha_Controller>();
         Build.Pool(1503, katusha);
-    }
-
-    /// <summary>Gun _n: Gun_Controller, Player_Controller (its shots skip the gun's own layer),
-    /// BakeToOnce baking its two parts with five skins, and a box collider tagged "Player", 1 high so
-    /// that it is below the line enemies check their sight along (1.7 over the gun).</summary>
-    private static GameObject GunPrefab(int _n)
-    {
-        GameObject gun = Build.Prefab("Gun" + _n);
-        gun.tag = "Player";
-        gun.layer = PlayerLayer;
-        BoxCollider box = gun.AddComponent<BoxCollider>();
-        box.center = new Vector3(0, 0.5f, 0);
-        box.size = new Vector3(2, 1, 2);
-        Gun_Controller data = gun.AddComponent<Gun_Controller>();
-        Build.Set(data, "ID", _n);
-        Build.Set(data, "dmg", gunDmg[_n]);
-        Build.Set(data, "hp", gunHp[_n]);
-        Build.Set(data, "gName", "Gun " + _n);
-
-        MB3_MeshBaker baker = gun.AddComponent<MB3_MeshBaker>();
-        BakeToOnce bake = gun.AddComponent<BakeToOnce>();
-        GameObject body = Build.Go("Body", gun.transform);
-        body.AddComponent<MeshRenderer>();
-        GameObject barrel = Build.Go("Barrel", gun.transform);
-        barrel.AddComponent<MeshRenderer>();
-        barrel.transform.localPosition = new Vector3(0, 1.2f, 1);
-        Material[] skins = new Material[5];
-        for (int i = 0; i < 5; i++)
-        {
-            skins[i] = Art<Material>("Gun" + _n + "Skin" + i);
-        }
-        Build.Set(bake, "myMB", baker);
-        Build.Set(bake, "bakeParts", new[] { body, barrel });
-        Build.Set(bake, "mySkins", skins);
-        Build.Set(bake, "shadow", true);
-        Build.Set(bake, "resultToParent", true);
-
-        Player_Controller player = gun.AddComponent<Player_Controller>();
-        Build.Set(player, "reloadTime", 3f - 0.2f * _n);
-        Build.Set(player, "armorBreak", 10);
-        Build.Set(player, "turnSpeed", 0.1f);
-        Build.Set(player, "shootMask", Physics.DefaultRaycastLayers & ~(1 << PlayerLayer));
-        return gun;
     }
 
     /// <summary>Builds an enemy tank of that type and level on _root (its own object): Tank_Controller,
     /// NavMeshAgent, a disabled NavMeshObstacle, a body box collider, tracks tagged LeftTrack/RightTrack,
     /// a turret tagged Top with the gun and its muzzle flash, the fuel tank and ammo rack zones (radius
     /// 0.8), the HP-bar point and a track trail.</summary>
-    private static Tank_Controller TankObject(Transform _root, TankSpec _t, int _level, bool _timeLevel)
+    private static Tank_Controller TankObject(Transform _root, int _id, int _level, bool _timeLevel)
     {
+        int[] t = tanks[_id - 1];
         GameObject go = _root.gameObject;
         BoxCollider box = go.AddComponent<BoxCollider>();
         box.center = new Vector3(0, 0.75f, 0);
@@ -605,11 +447,14 @@ public static class BattleScenes
         trail.AddComponent<Track_Controller>();
 
         tank.timeLevel = _timeLevel;
-        Build.Set(tank, "maxHP", _t.hp);
-        Build.Set(tank, "baseArmor", _t.armor);
-        Build.Set(tank, "shootDistance", _t.range);
-        Build.Set(tank, "dmg", _t.dmg);
-        Build.Set(tank, "ID", _t.id);
+        Build.Set(tank, "myTankType", t[0]);
+        Build.Set(tank, "maxHP", t[1]);
+        Build.Set(tank, "baseArmor", t[2]);
+        Build.Set(tank, "shootDistance", t[3]);
+        Build.Set(tank, "dmg", t[4]);
+        Build.Set(tank, "maxSpeed", t[5] / 10f);
+        Build.Set(tank, "myShellType", t[6]);
+        Build.Set(tank, "ID", _id);
         Build.Set(tank, "tankLevel", _level);
         Build.Set(tank, "gun", gun);
         Build.Set(tank, "top", topBox.transform);
@@ -617,11 +462,9 @@ public static class BattleScenes
         Build.Set(tank, "rightTrack", right);
         Build.Set(tank, "bodyLOD0", body0);
         Build.Set(tank, "bodyLOD1", body1);
-        Build.Set(tank, "maxSpeed", _t.speed);
         Build.Set(tank, "scopeSpeed", 1f);
         Build.Set(tank, "turnSpeed", 1f);
         Build.Set(tank, "acceleration", 0.5f);
-        Build.Set(tank, "shootDelay", 3f);
         Build.Set(tank, "toplivnibak", bak);
         Build.Set(tank, "boeucladka", ammo);
         Build.Set(tank, "guiPosition", guiPoint);
@@ -629,8 +472,6 @@ public static class BattleScenes
         Build.Set(tank, "myMask", -1);
         Build.Set(tank, "myAgent", agent);
         Build.Set(tank, "minTurnAngle", 30);
-        Build.Set(tank, "myTankType", _t.type);
-        Build.Set(tank, "myShellType", _t.shell);
         return tank;
     }
 
@@ -643,23 +484,5 @@ public static class BattleScenes
         BoxCollider box = track.AddComponent<BoxCollider>();
         box.size = new Vector3(0.5f, 0.8f, 5.2f);
         return track.AddComponent<MeshRenderer>();
-    }
-
-    // ------------------------------------------------------------------ small helpers
-
-    /// <summary>A button with its image.</summary>
-    private static Button Btn(string _name, Transform _parent)
-    {
-        Button b = Build.Add<Button>(_name, _parent);
-        b.gameObject.AddComponent<Image>();
-        return b;
-    }
-
-    /// <summary>A blank art asset (sprite, material) named _name.</summary>
-    private static T Art<T>(string _name) where T : UnityEngine.Object
-    {
-        T o = (T)Activator.CreateInstance(typeof(T), true);
-        o.name = _name;
-        return o;
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
@@ -42,11 +41,10 @@ public static class Build
         return Go(_name, prefabs.transform);
     }
 
-    /// <summary>Registers a pool with that prefab; returns the prefab.</summary>
-    public static GameObject Pool(int _id, GameObject _prefab)
+    /// <summary>Registers a pool with that prefab.</summary>
+    public static void Pool(int _id, GameObject _prefab)
     {
         FastPoolManager.CreatePool(_id, _prefab);
-        return _prefab;
     }
 
     /// <summary>Sets a field (any access, searched up the base types); converts numbers, enums and
@@ -62,15 +60,9 @@ public static class Build
     }
 
     /// <summary>Sets every serialized field of _c (public or [SerializeField], its class and bases up to
-    /// MonoBehaviour) that is still null: objects, transforms and components become new blank children
-    /// named after the field, arrays and lists become empty, strings "", art assets and [Serializable]
-    /// classes new blank instances.</summary>
-    public static void Fill(Component _c)
-    {
-        Fill(_c, new string[0]);
-    }
-
-    /// <summary>Fill, leaving the named fields as they are (e.g. references the scene leaves empty).</summary>
+    /// MonoBehaviour) that is still null, except the _except fields (references the scene leaves empty):
+    /// objects, transforms and components become new blank children named after the field, arrays and
+    /// lists become empty, strings "", art assets and [Serializable] classes new blank instances.</summary>
     public static void Fill(Component _c, params string[] _except)
     {
         for (Type t = _c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour)
@@ -121,10 +113,6 @@ public static class Build
         if (_type == typeof(GameObject))
         {
             return Go(_name, _parent);
-        }
-        if (_type == typeof(Transform))
-        {
-            return Go(_name, _parent).transform;
         }
         if (typeof(Component).IsAssignableFrom(_type))
         {
@@ -214,15 +202,6 @@ public static class Build
             {
                 return m.Invoke(null, new[] { _value });
             }
-        }
-        if (_type.IsArray && _value is IList list)
-        {
-            Array a = Array.CreateInstance(_type.GetElementType(), list.Count);
-            for (int i = 0; i < list.Count; i++)
-            {
-                a.SetValue(Convert(list[i], _type.GetElementType()), i);
-            }
-            return a;
         }
         return System.Convert.ChangeType(_value, _type, System.Globalization.CultureInfo.InvariantCulture);
     }

@@ -3,9 +3,10 @@ using UnityEngine.UI;
 using DG.Tweening;
 
 /// <summary>
-/// Builders of the scenes "Loading", "Hungar" (the garage) and "Localization". Values the scripts do not
-/// give, picked once: guns cost 0, 10000, 25000 and 50000, deal 100/150/200/300 damage with 1000/1200/
-/// 1500/2000 hp, skins cost 0, 10, 20, 30, 50 gold; shells 30, 60 and 90 money each; time-level star
+/// Builders of the scenes "Loading", "Hungar" (the garage) and "Localization", and of the guns and the
+/// tutorial overlay the battles share. Values the scripts do not give, picked once: guns cost 0, 10000,
+/// 25000 and 50000, deal 100/150/200/300 damage with 1000/1200/1500/2000 hp and reload in 3/2.8/2.6/
+/// 2.4 s, skins cost 0, 10, 20, 30, 50 gold; shells 30, 60 and 90 money each; time-level star
 /// limits 30/60/90, 45/90/135 and 60/120/180 s; preview tanks 0..4 (the battle's tank ids) of size 3..7;
 /// six tutorial windows. The camera starts at z -35 so the intro runs about six seconds; the house stands
 /// at (0, 2, 10), the wheel at (3, 0.5, 0). Buttons and toggles are named for the host's `click`.
@@ -36,16 +37,13 @@ public static class GarageScenes
         Build.Button("LangEn", lang.transform, () => start.SelectLanguage("en"));
         Build.Button("LangRu", lang.transform, () => start.SelectLanguage("ru"));
         Build.Set(start, "languageSelect", lang);
-        Build.Set(start, "myAnimationIcon", new[] { Build.Add<Animation>("Icon0", canvas), Build.Add<Animation>("Icon1", canvas) });
         Build.Fill(start);
     }
 
     /// <summary>The localization example: the greeting and its language buttons (OnGUI).</summary>
     public static void Localization()
     {
-        LocalizationUseExample example = Build.Add<LocalizationUseExample>("LocalizationExample");
-        example.style = new GUIStyle();
-        Build.Fill(example);
+        Build.Add<LocalizationUseExample>("LocalizationExample");
     }
 
     /// <summary>The garage.</summary>
@@ -53,12 +51,9 @@ public static class GarageScenes
     {
         if (Ads_Controller.init == null)
         {
-            Build.Fill(Build.Add<Ads_Controller>("Ads_Controller"));
+            Build.Add<Ads_Controller>("Ads_Controller");
         }
-        if (GPS_Controller.init == null)
-        {
-            Build.Fill(Build.Add<GPS_Controller>("GPS_Controller"));
-        }
+        Build.Add<GPS_Controller>("GPS_Controller");
         Transform canvas = Build.Add<Canvas>("Canvas").transform;
 
         // The camera and what it drives.
@@ -67,7 +62,6 @@ public static class GarageScenes
         camGo.transform.position = new Vector3(0, 3, -35);
         camGo.transform.rotation = Quaternion.Euler(15, 0, 0);
         camGo.AddComponent<Camera>();
-        camGo.AddComponent<AudioListener>();
         camGo.AddComponent<Animation>();
         Hungar_Camera cam = camGo.AddComponent<Hungar_Camera>();
 
@@ -88,20 +82,17 @@ public static class GarageScenes
         for (int i = 0; i < guns.Length; i++)
         {
             guns[i] = Gun(i);
-            Build.Pool(1000 + i, guns[i]);
         }
         Build.Set(cam, "myGuns", guns);
 
         GunMark[] marks = new GunMark[4];
-        Transform gunSelector = Build.Go("gunSelector", canvas).transform;
         for (int i = 0; i < marks.Length; i++)
         {
             int id = i;
-            Button b = Build.Button("Gun" + i + "Btn", gunSelector, () => cam.SelectGun(id));
+            Button b = Build.Button("Gun" + i + "Btn", canvas, () => cam.SelectGun(id));
             marks[i] = b.gameObject.AddComponent<GunMark>();
             Build.Fill(marks[i]);
         }
-        Build.Set(cam, "gunSelector", gunSelector.gameObject);
         Build.Set(cam, "marks", marks);
         Build.Set(cam, "arrows", new[] { Build.Add<Image>("ArrowLeft", canvas), Build.Add<Image>("ArrowRight", canvas) });
         Build.Set(cam, "arrowColors", new[] { Color.white, Color.gray });
@@ -109,7 +100,7 @@ public static class GarageScenes
         Transform doors = Build.Go("Doors").transform;
         doors.position = new Vector3(0, 0, -20);
         Build.Set(cam, "leftDoor", Build.Add<AudioSource>("LeftDoor", doors).transform);
-        Build.Set(cam, "rightDoor", Build.Add<AudioSource>("RightDoor", doors).transform);
+        Build.Set(cam, "rightDoor", Build.Go("RightDoor", doors).transform);
 
         // Gun panel, buy window, upgrades, skins and ammunition.
         GUIPanel_Controller panel = Build.Add<GUIPanel_Controller>("GUIPanel", canvas);
@@ -299,14 +290,26 @@ public static class GarageScenes
         Build.Set(labels, "texts", texts);
         Build.Set(labels, "keys", keys);
         TimeMode(canvas, leftSide.transform);
-        Tutorial(new[] { side, leftSide, moduls });
+        string[] windows = new string[6];
+        for (int i = 0; i < windows.Length; i++)
+        {
+            windows[i] = "TutWindow" + i;
+        }
+        Tutorial(windows, new[] { side, leftSide, moduls }, "SkipBtn");
     }
 
-    /// <summary>A gun prefab: Gun_Controller, BakeToOnce with its baker, parts and five skins,
-    /// Player_Controller, and a disabled SphereCollider.</summary>
-    private static GameObject Gun(int _id)
+    /// <summary>Gun _id's prefab (the garage's myGuns, the battles' pool 1000 + _id): Gun_Controller,
+    /// BakeToOnce baking its two parts with five skins, Player_Controller (its shots skip the gun's
+    /// layer 9), and a sphere collider tagged "Player" whose top, 1.5 high, is below the line enemies
+    /// check their sight along (1.7 over the gun).</summary>
+    internal static GameObject Gun(int _id)
     {
         GameObject gun = Build.Prefab("Gun" + _id);
+        gun.tag = "Player";
+        gun.layer = 9;
+        SphereCollider sphere = gun.AddComponent<SphereCollider>();
+        sphere.center = new Vector3(0, 0.5f, 0);
+        sphere.radius = 1;
         Gun_Controller g = gun.AddComponent<Gun_Controller>();
         g.ID = _id;
         g.gName = gunNames[_id];
@@ -315,13 +318,10 @@ public static class GarageScenes
         g.price = gunPrice[_id];
         g.skinPrices = (int[])skinPrices.Clone();
         BakeToOnce bake = gun.AddComponent<BakeToOnce>();
-        Build.Set(bake, "myMB", Build.Add<MB3_MeshBaker>("MeshBaker", gun.transform));
-        GameObject[] parts = new GameObject[3];
-        for (int i = 0; i < parts.Length; i++)
-        {
-            parts[i] = Build.Go("Part" + i, gun.transform);
-            parts[i].AddComponent<MeshRenderer>();
-        }
+        Build.Set(bake, "myMB", gun.AddComponent<MB3_MeshBaker>());
+        GameObject[] parts = { Build.Go("Body", gun.transform), Build.Go("Barrel", gun.transform) };
+        parts[0].AddComponent<MeshRenderer>();
+        parts[1].AddComponent<MeshRenderer>();
         Build.Set(bake, "bakeParts", parts);
         Material[] mats = new Material[5];
         for (int i = 0; i < mats.Length; i++)
@@ -330,15 +330,16 @@ public static class GarageScenes
         }
         Build.Set(bake, "mySkins", mats);
         Build.Set(bake, "resultToParent", true);
-        Build.Fill(gun.AddComponent<Player_Controller>());
-        gun.AddComponent<SphereCollider>().enabled = false;
+        Player_Controller player = gun.AddComponent<Player_Controller>();
+        Build.Set(player, "reloadTime", 3f - 0.2f * _id);
+        Build.Set(player, "shootMask", Physics.DefaultRaycastLayers & ~(1 << 9));
         return gun;
     }
 
     /// <summary>The time-mode menu (opened by TimeModeBtn) and the score client.</summary>
     private static void TimeMode(Transform _canvas, Transform _menu)
     {
-        Build.Fill(Build.Add<BD_Controller>("BD_Controller"));
+        Build.Add<BD_Controller>("BD_Controller");
         TimeModeGUI gui = Build.Add<TimeModeGUI>("TimeModePanel", _canvas);
         gui.gameObject.SetActive(false);
         Sprite[] stars = new Sprite[4];
@@ -357,24 +358,26 @@ public static class GarageScenes
         Build.Button("TimeModeCloseBtn", gui.transform, () => gui.gameObject.SetActive(false));
     }
 
-    /// <summary>The tutorial overlay (six windows) and its driver; _panels are the garage panels it hides.</summary>
-    private static void Tutorial(GameObject[] _panels)
+    /// <summary>The tutorial overlay and its driver: the hidden windows _windows, the panels it hides
+    /// (a null first one: hiding them starts the battle's tanks), the skip button _skip and NextStageBtn.</summary>
+    internal static TutCanvas_Controller Tutorial(string[] _windows, GameObject[] _panels, string _skip)
     {
         TutCanvas_Controller tut = Build.Add<TutCanvas_Controller>("TutCanvas");
-        tut.windows = new GameObject[6];
-        for (int i = 0; i < tut.windows.Length; i++)
+        tut.windows = new GameObject[_windows.Length];
+        for (int i = 0; i < _windows.Length; i++)
         {
-            tut.windows[i] = Build.Go("TutWindow" + i, tut.transform);
+            tut.windows[i] = Build.Go(_windows[i], tut.transform);
             tut.windows[i].SetActive(false);
         }
         tut.panelsTOHide = _panels;
         tut.helper = Build.Go("helper", tut.transform);
         tut.helper.AddComponent<Animation>();
-        tut.skipBtn = Build.Button("SkipBtn", tut.transform, () => tut.SkipTutorial()).gameObject;
+        tut.skipBtn = Build.Button(_skip, tut.transform, () => tut.SkipTutorial()).gameObject;
         Build.Add<Text>("SkipText", tut.skipBtn.transform);
         tut.nextStageBtn = Build.Button("NextStageBtn", tut.transform, () => tut.NextStage()).gameObject;
         Build.Add<Text>("NextStageText", tut.nextStageBtn.transform);
         Build.Fill(tut);
-        Build.Fill(tut.gameObject.AddComponent<global::Tutorial>());
+        tut.gameObject.AddComponent<global::Tutorial>();
+        return tut;
     }
 }

@@ -99,7 +99,7 @@ public static class Program
             case "click": InFrame(() => Click(rest)); break;
             case "gui": GUI.clicked = rest; Engine.Frame(); GUI.clicked = null; break;
             case "tap":
-                Vector2 p = w.Length == 3 && float.TryParse(w[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float x) ? new Vector2(x, F(w[2])) : ScreenPoint(rest);
+                Vector2 p = w.Length == 3 ? new Vector2(F(w[1]), F(w[2])) : ScreenPoint(rest);
                 Touch(p, Vector2.zero, TouchPhase.Began);
                 Touch(p, Vector2.zero, TouchPhase.Ended);
                 break;

@@ -71,7 +71,7 @@ public class CameraController : MonoBehaviour
     /// <summary>
     /// Puts the main camera back behind the gun and forgets the waiting item.
     /// </summary>
-    public void CamBack()
+    private void CamBack()
     {
         flyItem = 0;
         mainCam.transform.localPosition = camPosition;

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Newtonsoft.Json;
@@ -7,7 +6,7 @@ using UnityEngine;
 /// <summary>
 /// Holds the loaded save and the shop's money checks. The save is the whole SaveDataClass as JSON
 /// in persistentDataPath/data.dat. A new player starts with 5000 money, 10 gold, 1 box, one of each
-/// item, 10 / 5 / 5 shells of types 1..3 for every gun and player level 1.
+/// item and 10 / 5 / 5 shells of types 1..3 for every gun.
 /// </summary>
 public static class Core
 {
@@ -16,11 +15,6 @@ public static class Core
     /// Games started since the last full-screen ad.
     /// </summary>
     public static int playCountAds;
-
-    private static readonly JsonSerializerSettings jsonSettings = new JsonSerializerSettings
-    {
-        TypeNameHandling = TypeNameHandling.None
-    };
 
     public static string dataPath
     {
@@ -34,7 +28,7 @@ public static class Core
     {
         if (File.Exists(dataPath))
         {
-            myData = JsonConvert.DeserializeObject<SaveDataClass>(File.ReadAllText(dataPath), jsonSettings);
+            myData = JsonConvert.DeserializeObject<SaveDataClass>(File.ReadAllText(dataPath));
         }
         else
         {
@@ -44,7 +38,7 @@ public static class Core
 
     public static void SaveData()
     {
-        File.WriteAllText(dataPath, JsonConvert.SerializeObject(myData, jsonSettings));
+        File.WriteAllText(dataPath, JsonConvert.SerializeObject(myData));
     }
 
     /// <summary>
@@ -54,7 +48,6 @@ public static class Core
     private static SaveDataClass NewData()
     {
         SaveDataClass data = new SaveDataClass();
-        data.currentGun = 0;
         data.guns = new ObscuredInt[4];
         data.guns[0] = 1;
         data.myGunsProgress = new ObscuredInt[4];
@@ -72,15 +65,12 @@ public static class Core
         data.myItems = new ObscuredInt[] { 1, 1, 1, 1 };
         data.achivementsBase = new ObscuredBool[20];
         data.myActiveQuests = new Quest[5];
-        data.shareInfo = new ObscuredInt[0];
-        data.myLastGames = new List<LastGameStats>();
         data.settings = new GameSettings();
         data.settings.languageSelected = "en";
         data.settings.Volume = 1;
         data.myMoney = 5000;
         data.myGold = 10;
         data.myBoxes = 1;
-        data.playerLevel = 1;
         return data;
     }
 

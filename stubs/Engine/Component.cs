@@ -1,5 +1,4 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour: what a script on an object can do.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -28,27 +27,11 @@ namespace UnityEngine
         public string tag
         {
             get { return go.tag; }
-            set { go.tag = value; }
-        }
-
-        public bool CompareTag(string _tag)
-        {
-            return go.tag == _tag;
         }
 
         public T GetComponent<T>()
         {
             return go.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type _type)
-        {
-            return go.GetComponent(_type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return go.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>(bool _includeInactive = false)
@@ -59,11 +42,6 @@ namespace UnityEngine
         public T[] GetComponentsInChildren<T>(bool _includeInactive = false)
         {
             return go.GetComponentsInChildren<T>(_includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return go.GetComponentInParent<T>();
         }
     }
 
@@ -119,25 +97,15 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator _routine)
-        {
-            Engine.StopCoroutines(this, _routine);
-        }
-
         public void StopAllCoroutines()
         {
-            Engine.StopCoroutines(this, null);
+            Engine.StopCoroutines(this);
         }
 
         /// <summary>Calls the method of that name on this script after _time seconds (scaled).</summary>
         public void Invoke(string _methodName, float _time)
         {
             Engine.Invoke(this, _methodName, _time);
-        }
-
-        public static void print(object _message)
-        {
-            Debug.Log(_message);
         }
     }
 }

@@ -11,19 +11,9 @@ namespace UnityEngine
             Console.WriteLine(_message);
         }
 
-        public static void LogWarning(object _message)
-        {
-            Console.WriteLine(_message);
-        }
-
         public static void LogError(object _message)
         {
             Console.WriteLine("Error: " + _message);
-        }
-
-        public static void LogException(Exception _exception)
-        {
-            LogError(_exception);
         }
     }
 }

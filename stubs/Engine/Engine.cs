@@ -29,8 +29,8 @@ namespace UnityEngine
         private static readonly List<Component> components = new List<Component>();
         private static readonly List<MonoBehaviour> startQueue = new List<MonoBehaviour>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        private static readonly List<Timed<MonoBehaviour>> invokes = new List<Timed<MonoBehaviour>>();
-        private static readonly List<Timed<Object>> destroyQueue = new List<Timed<Object>>();
+        private static readonly List<Timed> invokes = new List<Timed>();
+        private static readonly List<Object> destroyQueue = new List<Object>();
         /// <summary>Components made while a scene builder runs; woken after it returns.</summary>
         private static readonly List<Component> deferred = new List<Component>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -44,13 +44,12 @@ namespace UnityEngine
         /// <summary>Scaled time in double precision, so long waits do not drift.</summary>
         internal static double now;
 
-        /// <summary>An action that falls due at a scaled time, no earlier than a given frame.</summary>
-        private sealed class Timed<T>
+        /// <summary>An Invoke that falls due at a scaled time.</summary>
+        private sealed class Timed
         {
-            public T target;
+            public MonoBehaviour target;
             public string method;
             public double at;
-            public int minFrame;
         }
 
         /// <summary>Runs one frame.</summary>
@@ -61,7 +60,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = step;
             Time.deltaTime = step * Time.timeScale;
             now += Time.deltaTime;
-            Time.unscaledTime += step;
 
             RunStarts();
             Broadcast("Update");
@@ -105,7 +103,7 @@ namespace UnityEngine
             quitting = true;
         }
 
-        /// <summary>Forgets every object (no messages sent), coroutine, Invoke, time, input and scene state.</summary>
+        /// <summary>Forgets every object (no messages sent), coroutine, Invoke, time, input, volume, orientation and scene state.</summary>
         public static void Reset()
         {
             foreach (Component c in components)
@@ -134,7 +132,8 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Time.deltaTime = 0f;
             Time.unscaledDeltaTime = 0f;
-            Time.unscaledTime = 0f;
+            AudioListener.volume = 1f;
+            Screen.orientation = ScreenOrientation.LandscapeLeft;
             Input.touches = new Touch[0];
             Input.keysHeld.Clear();
             Input.keysDown.Clear();
@@ -190,7 +189,7 @@ namespace UnityEngine
             }
             if (!active && b is MonoBehaviour mb)
             {
-                StopCoroutines(mb, null);
+                StopCoroutines(mb);
             }
         }
 
@@ -225,7 +224,7 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                Debug.LogException(e.InnerException);
+                Debug.LogError(e.InnerException);
                 return null;
             }
         }
@@ -295,12 +294,12 @@ namespace UnityEngine
             coroutines.Remove(_c);
         }
 
-        /// <summary>Stops the owner's coroutines started from _routine, or all of them when it is null.</summary>
-        internal static void StopCoroutines(MonoBehaviour _owner, IEnumerator _routine)
+        /// <summary>Stops all the owner's coroutines.</summary>
+        internal static void StopCoroutines(MonoBehaviour _owner)
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (ReferenceEquals(c.owner, _owner) && (_routine == null || c.routine == _routine))
+                if (ReferenceEquals(c.owner, _owner))
                 {
                     StopCoroutine(c);
                 }
@@ -320,7 +319,7 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
-                    Debug.LogException(e);
+                    Debug.LogError(e);
                     StopCoroutine(_c);
                     return;
                 }
@@ -343,37 +342,18 @@ namespace UnityEngine
                     _c.stack.Push(inner);
                     continue;
                 }
-                _c.wait = y;
                 _c.resumeFrame = frame + 1;
                 _c.resumeTime = y is WaitForSeconds w ? now + w.seconds : 0;
                 return;
             }
         }
 
-        private static bool Ready(Coroutine _c)
-        {
-            if (frame < _c.resumeFrame)
-            {
-                return false;
-            }
-            switch (_c.wait)
-            {
-                case WaitForSeconds _:
-                    return now + 1e-6 >= _c.resumeTime;
-                case Coroutine other:
-                    return other.done;
-                case AsyncOperation op:
-                    return op.isDone;
-                default:
-                    return true;
-            }
-        }
-
+        /// <summary>Resumes the coroutines due: anything but a WaitForSeconds waits for the next frame.</summary>
         private static void RunCoroutines()
         {
             foreach (Coroutine c in coroutines.ToArray())
             {
-                if (!c.done && Ready(c))
+                if (!c.done && frame >= c.resumeFrame && now + 1e-6 >= c.resumeTime)
                 {
                     Advance(c);
                 }
@@ -384,14 +364,14 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour _owner, string _method, float _time)
         {
-            invokes.Add(new Timed<MonoBehaviour> { target = _owner, method = _method, at = now + _time, minFrame = inFrame ? frame + 1 : frame });
+            invokes.Add(new Timed { target = _owner, method = _method, at = now + _time });
         }
 
         private static void RunInvokes()
         {
-            foreach (Timed<MonoBehaviour> call in invokes.ToArray())
+            foreach (Timed call in invokes.ToArray())
             {
-                if (frame >= call.minFrame && now + 1e-6 >= call.at)
+                if (now + 1e-6 >= call.at)
                 {
                     invokes.Remove(call);
                     if (!call.target.destroyed)
@@ -402,26 +382,23 @@ namespace UnityEngine
             }
         }
 
-        internal static void QueueDestroy(Object _obj, float _delay)
+        internal static void QueueDestroy(Object _obj)
         {
-            destroyQueue.Add(new Timed<Object> { target = _obj, at = now + _delay });
+            destroyQueue.Add(_obj);
         }
 
+        /// <summary>Destroys the queued objects, also those queued meanwhile (e.g. by OnDestroy).</summary>
         private static void RunDestroyQueue()
         {
-            while (true)
+            while (destroyQueue.Count > 0)
             {
-                Timed<Object> due = destroyQueue.Find(d => now + 1e-6 >= d.at);
-                if (due == null)
-                {
-                    return;
-                }
-                destroyQueue.Remove(due);
-                DestroyNow(due.target);
+                Object due = destroyQueue[0];
+                destroyQueue.RemoveAt(0);
+                DestroyNow(due);
             }
         }
 
-        /// <summary>Destroys an object or component now: OnDisable, OnDestroy, then it counts as null.</summary>
+        /// <summary>Destroys a GameObject or component (not a Transform) now: OnDisable, OnDestroy, then it counts as null.</summary>
         internal static void DestroyNow(Object _obj)
         {
             if (_obj.destroyed)
@@ -437,10 +414,6 @@ namespace UnityEngine
             {
                 KillComponent(c);
                 c.go.components.Remove(c);
-            }
-            else if (!(_obj is Component))
-            {
-                _obj.destroyed = true;
             }
         }
 
@@ -474,7 +447,7 @@ namespace UnityEngine
             }
             if (_c is MonoBehaviour m)
             {
-                StopCoroutines(m, null);
+                StopCoroutines(m);
                 invokes.RemoveAll(i => ReferenceEquals(i.target, m));
             }
             _c.destroyed = true;
@@ -512,7 +485,6 @@ namespace UnityEngine
                     DestroyNow(go);
                 }
             }
-            destroyQueue.RemoveAll(d => d.target.destroyed);
             sceneName = _name;
             sceneUnloaded?.Invoke();
 

@@ -18,10 +18,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string _name)
         {
             name = _name;
@@ -32,22 +28,9 @@ namespace UnityEngine
             Engine.Register(t);
         }
 
-        public GameObject(string _name, params Type[] _components) : this(_name)
-        {
-            foreach (Type type in _components)
-            {
-                AddComponent(type);
-            }
-        }
-
         public Transform transform
         {
             get { return (Transform)components[0]; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -72,11 +55,6 @@ namespace UnityEngine
                 activeSelfValue = _value;
                 Engine.SyncTree(this);
             }
-        }
-
-        public bool CompareTag(string _tag)
-        {
-            return tag == _tag;
         }
 
         public T AddComponent<T>() where T : Component
@@ -131,14 +109,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    return t;
-                }
-            }
-            return default(T);
+            return GetComponent(typeof(T)) is T t ? t : default(T);
         }
 
         public Component GetComponent(Type _type)
@@ -151,19 +122,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components)
-            {
-                if (c is T t)
-                {
-                    found.Add(t);
-                }
-            }
-            return found.ToArray();
         }
 
         /// <summary>The first T on this object or its descendants, depth first; inactive objects only when asked.</summary>
@@ -186,24 +144,17 @@ namespace UnityEngine
             {
                 return;
             }
-            _found.AddRange(_go.GetComponents<T>());
+            foreach (Component c in _go.components)
+            {
+                if (c is T t)
+                {
+                    _found.Add(t);
+                }
+            }
             foreach (Transform child in _go.transform.children)
             {
                 Collect(child.gameObject, _includeInactive, _found);
             }
-        }
-
-        /// <summary>The first T on this object or its ancestors (active objects only).</summary>
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; !ReferenceEquals(t, null); t = t.parentValue)
-            {
-                if (t.gameObject.activeInHierarchy && t.gameObject.GetComponent<T>() is T found)
-                {
-                    return found;
-                }
-            }
-            return default(T);
         }
     }
 }

@@ -7,15 +7,12 @@ namespace UnityEngine
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     /// <summary>The keys the game reads (Unity's numbering).</summary>
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         Home = 278,
         Menu = 319

@@ -63,34 +63,16 @@ namespace UnityEngine
         /// <summary>Destroys the object at the end of the current frame.</summary>
         public static void Destroy(Object _obj)
         {
-            Destroy(_obj, 0f);
-        }
-
-        /// <summary>Destroys the object at the end of the frame in which _t seconds (scaled) have passed.</summary>
-        public static void Destroy(Object _obj, float _t)
-        {
             if (_obj)
             {
-                Engine.QueueDestroy(_obj, _t);
+                Engine.QueueDestroy(_obj);
             }
         }
 
-        public static void DestroyImmediate(Object _obj)
-        {
-            if (_obj)
-            {
-                Engine.DestroyNow(_obj);
-            }
-        }
-
-        /// <summary>Keeps the object's whole root hierarchy across scene loads.</summary>
+        /// <summary>Keeps the GameObject's whole root hierarchy across scene loads.</summary>
         public static void DontDestroyOnLoad(Object _target)
         {
-            GameObject go = _target as GameObject ?? (_target as Component)?.gameObject;
-            if (go)
-            {
-                go.transform.root.gameObject.keepOnLoad = true;
-            }
+            ((GameObject)_target).transform.root.gameObject.keepOnLoad = true;
         }
 
         /// <summary>The components of type T on active objects, in creation order.</summary>
@@ -102,10 +84,6 @@ namespace UnityEngine
                 if (!go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (go is T g)
-                {
-                    found.Add(g);
                 }
                 foreach (Component c in go.components)
                 {
@@ -124,46 +102,13 @@ namespace UnityEngine
             return all.Length > 0 ? all[0] : null;
         }
 
+        /// <summary>
+        /// Clones the whole hierarchy of the original GameObject or Component, as a root at the
+        /// original's world pose, and wakes it when it is active.
+        /// </summary>
         public static T Instantiate<T>(T _original) where T : Object
         {
-            return Clone(_original, null, false);
-        }
-
-        public static T Instantiate<T>(T _original, Transform _parent) where T : Object
-        {
-            return Instantiate(_original, _parent, false);
-        }
-
-        public static T Instantiate<T>(T _original, Transform _parent, bool _worldPositionStays) where T : Object
-        {
-            return Clone(_original, _parent, _worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T _original, Vector3 _position, Quaternion _rotation) where T : Object
-        {
-            return Instantiate(_original, _position, _rotation, null);
-        }
-
-        public static T Instantiate<T>(T _original, Vector3 _position, Quaternion _rotation, Transform _parent) where T : Object
-        {
-            return Clone(_original, _parent, true, _position, _rotation);
-        }
-
-        /// <summary>
-        /// Clones the original's whole hierarchy (or, for a non-scene object, the object itself),
-        /// places the clone and wakes it when it is active.
-        /// </summary>
-        private static T Clone<T>(T _original, Transform _parent, bool _worldStays, Vector3? _position = null, Quaternion? _rotation = null) where T : Object
-        {
-            GameObject srcRoot = _original as GameObject ?? (_original as Component)?.gameObject;
-            if (ReferenceEquals(srcRoot, null))
-            {
-                Object copy = (Object)_original.MemberwiseClone();
-                copy.destroyed = false;
-                copy.name = _original.name + "(Clone)";
-                return (T)copy;
-            }
-
+            GameObject srcRoot = _original as GameObject ?? (_original as Component).gameObject;
             Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             List<Component> sources = new List<Component>();
             GameObject root = CloneTree(srcRoot, map, sources);
@@ -172,28 +117,8 @@ namespace UnityEngine
                 CopyFields(src, (Component)map[src], map);
             }
             root.name = srcRoot.name + "(Clone)";
-
-            Transform rt = root.transform;
-            Transform st = srcRoot.transform;
-            if (_parent != null && !_worldStays)
-            {
-                rt.SetParent(_parent, false);
-            }
-            else
-            {
-                rt.position = st.position;
-                rt.rotation = st.rotation;
-                if (_parent != null)
-                {
-                    rt.SetParent(_parent, true);
-                }
-            }
-            if (_position.HasValue)
-            {
-                rt.position = _position.Value;
-                rt.rotation = _rotation.Value;
-            }
-
+            root.transform.position = srcRoot.transform.position;
+            root.transform.rotation = srcRoot.transform.rotation;
             Engine.SyncTree(root);
             return (T)map[_original];
         }
@@ -241,11 +166,11 @@ namespace UnityEngine
             return go;
         }
 
-        /// <summary>Copies the fields a component's own classes declare (not the engine's bookkeeping).</summary>
+        /// <summary>Copies the fields an object's own classes declare (not the engine's bookkeeping).</summary>
         private static void CopyFields(object _src, object _dst, Dictionary<object, object> _map)
         {
-            for (Type t = _src.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour)
-                && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+            for (Type t = _src.GetType(); t != typeof(object) && t != typeof(Object) && t != typeof(Component)
+                && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
@@ -317,13 +242,7 @@ namespace UnityEngine
             {
                 object n = RuntimeHelpers.GetUninitializedObject(t);
                 _map[_v] = n;
-                for (Type bt = t; bt != null && bt != typeof(object); bt = bt.BaseType)
-                {
-                    foreach (FieldInfo f in bt.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    {
-                        f.SetValue(n, CopyValue(f.GetValue(_v), _map));
-                    }
-                }
+                CopyFields(_v, n, _map);
                 return n;
             }
             return _v;

@@ -97,18 +97,6 @@ namespace UnityEngine
             return Values.ContainsKey(_key);
         }
 
-        public static void DeleteKey(string _key)
-        {
-            Values.Remove(_key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            Save();
-        }
-
         /// <summary>Writes every key to the file.</summary>
         public static void Save()
         {

@@ -8,17 +8,5 @@ namespace UnityEngine
 
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float unscaledTime { get; internal set; }
-
-        /// <summary>Scaled seconds since the start (or the last Engine.Reset).</summary>
-        public static float time
-        {
-            get { return (float)Engine.now; }
-        }
-
-        public static int frameCount
-        {
-            get { return Engine.frame; }
-        }
     }
 }

@@ -1,5 +1,4 @@
 // Stand-in for Unity's Transform and RectTransform: a parent/child tree with local position, rotation and scale.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,7 +13,7 @@ namespace UnityEngine
     /// Position, rotation and scale of an object relative to its parent. World values are computed
     /// through the parent chain (lossyScale ignores skew, as Unity's does).
     /// </summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -55,25 +54,16 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * Vector3.forward; }
-            set { rotation = Quaternion.LookRotation(value); }
         }
 
         public Vector3 right
         {
             get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
 
         public Transform parent
         {
             get { return parentValue; }
-            set { SetParent(value, true); }
         }
 
         public Transform root
@@ -81,40 +71,10 @@ namespace UnityEngine
             get { return ReferenceEquals(parentValue, null) ? this : parentValue.root; }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
         public void SetPositionAndRotation(Vector3 _position, Quaternion _rotation)
         {
             position = _position;
             rotation = _rotation;
-        }
-
-        public Transform GetChild(int _index)
-        {
-            return children[_index];
-        }
-
-        /// <summary>The child with that name; a path "a/b" walks down.</summary>
-        public Transform Find(string _name)
-        {
-            Transform t = this;
-            foreach (string part in _name.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (ReferenceEquals(t, null))
-                {
-                    return null;
-                }
-            }
-            return t;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return new List<Transform>(children).GetEnumerator();
         }
 
         public void SetParent(Transform _parent)
@@ -170,42 +130,9 @@ namespace UnityEngine
             return new Vector3(Divide(p.x, localScale.x), Divide(p.y, localScale.y), Divide(p.z, localScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 _direction)
-        {
-            return rotation * _direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 _direction)
-        {
-            return Quaternion.Inverse(rotation) * _direction;
-        }
-
-        public void Translate(Vector3 _translation)
-        {
-            Translate(_translation, Space.Self);
-        }
-
         public void Translate(Vector3 _translation, Space _relativeTo)
         {
-            position += _relativeTo == Space.World ? _translation : TransformDirection(_translation);
-        }
-
-        public void Rotate(Vector3 _eulers, Space _relativeTo = Space.Self)
-        {
-            Quaternion q = Quaternion.Euler(_eulers);
-            if (_relativeTo == Space.Self)
-            {
-                localRotation = localRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Rotate(float _x, float _y, float _z)
-        {
-            Rotate(new Vector3(_x, _y, _z));
+            position += _relativeTo == Space.World ? _translation : rotation * _translation;
         }
 
         /// <summary>Turns the transform by _angle degrees about the axis through _point.</summary>
@@ -216,22 +143,12 @@ namespace UnityEngine
             rotation = q * rotation;
         }
 
-        public void LookAt(Transform _target)
-        {
-            LookAt(_target.position);
-        }
-
         public void LookAt(Vector3 _worldPosition)
-        {
-            LookAt(_worldPosition, Vector3.up);
-        }
-
-        public void LookAt(Vector3 _worldPosition, Vector3 _worldUp)
         {
             Vector3 dir = _worldPosition - position;
             if (dir.sqrMagnitude > 0f)
             {
-                rotation = Quaternion.LookRotation(dir, _worldUp);
+                rotation = Quaternion.LookRotation(dir);
             }
         }
 
@@ -246,7 +163,6 @@ namespace UnityEngine
     {
         public Vector2 anchoredPosition
         {
-            get { return new Vector2(localPosition.x, localPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
     }

@@ -5,9 +5,7 @@ namespace UnityEngine.Advertisements
 {
     public enum ShowResult
     {
-        Finished,
-        Skipped,
-        Failed
+        Finished
     }
 
     public class ShowOptions
@@ -18,26 +16,26 @@ namespace UnityEngine.Advertisements
     /// <summary>Ready once initialized (until Engine.Reset). Show() uses the placement "video".</summary>
     public static class Advertisement
     {
-        public static bool isInitialized { get; private set; }
+        static bool initialized;
 
         static Advertisement()
         {
-            Engine.resetting += () => isInitialized = false;
+            Engine.resetting += () => initialized = false;
         }
 
         public static void Initialize(string _gameId)
         {
-            isInitialized = true;
+            initialized = true;
         }
 
         public static bool IsReady()
         {
-            return isInitialized;
+            return initialized;
         }
 
         public static bool IsReady(string _placementId)
         {
-            return isInitialized;
+            return initialized;
         }
 
         public static void Show()

@@ -24,7 +24,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     /// conversions; default (both fields 0) is 0. Public fields so JSON serializers round-trip it.
     /// </summary>
     [Serializable]
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         public int hiddenValue;
         public int currentCryptoKey;
@@ -41,19 +41,14 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator int(ObscuredInt _value) => _value.Value;
         public static ObscuredInt operator ++(ObscuredInt _value) => new ObscuredInt(_value.Value + 1);
         public static ObscuredInt operator --(ObscuredInt _value) => new ObscuredInt(_value.Value - 1);
-        public static bool operator ==(ObscuredInt _a, ObscuredInt _b) => _a.Value == _b.Value;
-        public static bool operator !=(ObscuredInt _a, ObscuredInt _b) => _a.Value != _b.Value;
 
-        public bool Equals(ObscuredInt _other) => Value == _other.Value;
-        public override bool Equals(object _other) => _other is ObscuredInt o && Equals(o);
-        public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Value.ToString();
         public string ToString(string _format) => Value.ToString(_format);
     }
 
     /// <summary>A float held as hiddenValue = (its bit pattern) ^ currentCryptoKey; otherwise as ObscuredInt.</summary>
     [Serializable]
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>
+    public struct ObscuredFloat
     {
         public int hiddenValue;
         public int currentCryptoKey;
@@ -68,21 +63,13 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredFloat(float _value) => new ObscuredFloat(_value);
         public static implicit operator float(ObscuredFloat _value) => _value.Value;
-        public static ObscuredFloat operator ++(ObscuredFloat _value) => new ObscuredFloat(_value.Value + 1);
-        public static ObscuredFloat operator --(ObscuredFloat _value) => new ObscuredFloat(_value.Value - 1);
-        public static bool operator ==(ObscuredFloat _a, ObscuredFloat _b) => _a.Value == _b.Value;
-        public static bool operator !=(ObscuredFloat _a, ObscuredFloat _b) => _a.Value != _b.Value;
 
-        public bool Equals(ObscuredFloat _other) => Value.Equals(_other.Value);
-        public override bool Equals(object _other) => _other is ObscuredFloat o && Equals(o);
-        public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Value.ToString();
-        public string ToString(string _format) => Value.ToString(_format);
     }
 
     /// <summary>A bool held as hiddenValue = (1 or 0) ^ currentCryptoKey; otherwise as ObscuredInt.</summary>
     [Serializable]
-    public struct ObscuredBool : IEquatable<ObscuredBool>
+    public struct ObscuredBool
     {
         public int hiddenValue;
         public int currentCryptoKey;
@@ -97,12 +84,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredBool(bool _value) => new ObscuredBool(_value);
         public static implicit operator bool(ObscuredBool _value) => _value.Value;
-        public static bool operator ==(ObscuredBool _a, ObscuredBool _b) => _a.Value == _b.Value;
-        public static bool operator !=(ObscuredBool _a, ObscuredBool _b) => _a.Value != _b.Value;
 
-        public bool Equals(ObscuredBool _other) => Value == _other.Value;
-        public override bool Equals(object _other) => _other is ObscuredBool o && Equals(o);
-        public override int GetHashCode() => Value.GetHashCode();
         public override string ToString() => Value.ToString();
     }
 }

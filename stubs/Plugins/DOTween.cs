@@ -69,14 +69,11 @@ namespace DG.Tweening
         }
     }
 
-    /// <summary>A tween component of the scene; DOPlay only records that it plays.</summary>
+    /// <summary>A tween component of the scene; DOPlay plays nothing.</summary>
     public class DOTweenAnimation : MonoBehaviour
     {
-        public bool isPlaying;
-
         public void DOPlay()
         {
-            isPlaying = true;
         }
     }
 }

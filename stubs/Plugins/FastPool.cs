@@ -46,8 +46,8 @@ public static class FastPoolManager
 /// <summary>One pool: every instance it made or took back; an inactive one is free for reuse.</summary>
 public class FastPool
 {
-    public readonly GameObject prefab;
-    public readonly List<GameObject> instances = new List<GameObject>();
+    readonly GameObject prefab;
+    internal readonly List<GameObject> instances = new List<GameObject>();
 
     public FastPool(GameObject _prefab)
     {

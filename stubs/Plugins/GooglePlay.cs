@@ -24,9 +24,7 @@ namespace SA.Common.Pattern
 
 public enum GPConnectionState
 {
-    STATE_UNCONFIGURED,
     STATE_DISCONNECTED,
-    STATE_CONNECTING,
     STATE_CONNECTED
 }
 

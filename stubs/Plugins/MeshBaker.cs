@@ -12,19 +12,12 @@ public class MB3_MeshBaker : MonoBehaviour
     /// <summary>Made by Apply.</summary>
     public MB3_MeshCombiner meshCombiner;
 
-    List<GameObject> parts;
+    List<GameObject> parts = new List<GameObject>();
     bool disableRenderers;
 
     public void AddDeleteGameObjects(GameObject[] _add, GameObject[] _delete, bool _disableRenderers)
     {
-        if (parts == null)
-        {
-            parts = new List<GameObject>();
-        }
-        if (_add != null)
-        {
-            parts.AddRange(_add);
-        }
+        parts.AddRange(_add);
         if (_delete != null)
         {
             foreach (GameObject part in _delete)
@@ -42,7 +35,7 @@ public class MB3_MeshBaker : MonoBehaviour
         mesh.transform.SetParent(result.transform);
         mesh.AddComponent<MeshRenderer>();
         meshCombiner = new MB3_MeshCombiner { resultSceneObject = result };
-        if (disableRenderers && parts != null)
+        if (disableRenderers)
         {
             foreach (GameObject part in parts)
             {

@@ -1,5 +1,6 @@
 // Stand-in for Unity's WWW: a GET answered by the in-process stand-in servers, done on the next frame.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,19 +8,20 @@ namespace UnityEngine
     /// <summary>
     /// The URL's host is looked up in the environment variable GAME_SERVERS ("host=news,host2=scores"); a
     /// host mapped to news or scores is answered by <see cref="NewsServer"/> or <see cref="ScoreServer"/>,
-    /// any other fails as with no network. The answer is ready at once; isDone turns true on the next frame, as
+    /// any other fails as with no network. The answer is ready at once; a yield on it waits for the next frame, as
     /// a real request never finishes in the frame that sent it.
     /// </summary>
-    public class WWW : CustomYieldInstruction
+    public class WWW : IEnumerator
     {
         public string text = string.Empty;
         /// <summary>Null on success.</summary>
         public string error;
-        private readonly int frame = Time.frameCount;
+        private readonly int frame = Engine.frame;
 
-        public bool isDone => Time.frameCount > frame;
-
-        public override bool keepWaiting => !isDone;
+        /// <summary>A yield on it waits while this is true.</summary>
+        public bool MoveNext() => Engine.frame <= frame;
+        public object Current => null;
+        public void Reset() { }
 
         public WWW(string _url)
         {

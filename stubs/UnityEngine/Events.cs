@@ -14,8 +14,6 @@ namespace UnityEngine.Events
         List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction _call) { listeners.Add(_call); }
-        public void RemoveListener(UnityAction _call) { listeners.Remove(_call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
@@ -33,8 +31,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> _call) { listeners.Add(_call); }
-        public void RemoveListener(UnityAction<T0> _call) { listeners.Remove(_call); }
-        public void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke(T0 _arg0)
         {

@@ -6,34 +6,18 @@ namespace UnityEngine
     {
         /// <summary>Stand-in only: the label of the button the host clicks during this frame's OnGUI.</summary>
         public static string clicked;
-        public static Color color = Color.white;
 
-        public static void Label(Rect _position, string _text) { }
         public static void Label(Rect _position, string _text, GUIStyle _style) { }
 
         public static bool Button(Rect _position, string _text)
         {
             return clicked != null && clicked == _text;
         }
-
-        public static bool Button(Rect _position, string _text, GUIStyle _style)
-        {
-            return Button(_position, _text);
-        }
     }
 
-    /// <summary>Text look of a GUI element; plain data.</summary>
-    [System.Serializable]
+    /// <summary>Text look of a GUI element; none is kept, as nothing is drawn.</summary>
     public class GUIStyle
     {
-        public int fontSize;
-        public GUIStyleState normal = new GUIStyleState();
-    }
-
-    [System.Serializable]
-    public class GUIStyleState
-    {
-        public Color textColor = Color.black;
     }
 
     /// <summary>Editor drawing aids; all no-ops.</summary>
@@ -42,9 +26,5 @@ namespace UnityEngine
         public static Color color = Color.white;
 
         public static void DrawWireSphere(Vector3 _center, float _radius) { }
-        public static void DrawSphere(Vector3 _center, float _radius) { }
-        public static void DrawLine(Vector3 _from, Vector3 _to) { }
-        public static void DrawWireCube(Vector3 _center, Vector3 _size) { }
-        public static void DrawCube(Vector3 _center, Vector3 _size) { }
     }
 }

@@ -6,12 +6,10 @@ namespace UnityEngine
     /// <summary>Float math helpers as Unity's Mathf.</summary>
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-        public const float Deg2Rad = PI / 180f;
-        public const float Rad2Deg = 180f / PI;
+        public const float Deg2Rad = (float)Math.PI / 180f;
+        public const float Rad2Deg = 180f / (float)Math.PI;
 
         public static float Abs(float _f) { return Math.Abs(_f); }
-        public static int Abs(int _i) { return Math.Abs(_i); }
         public static float Min(float _a, float _b) { return _a < _b ? _a : _b; }
         public static int Min(int _a, int _b) { return _a < _b ? _a : _b; }
         public static float Max(float _a, float _b) { return _a > _b ? _a : _b; }
@@ -23,13 +21,6 @@ namespace UnityEngine
         public static float Atan2(float _y, float _x) { return (float)Math.Atan2(_y, _x); }
         public static float Sqrt(float _f) { return (float)Math.Sqrt(_f); }
         public static float Floor(float _f) { return (float)Math.Floor(_f); }
-        public static float Ceil(float _f) { return (float)Math.Ceiling(_f); }
-        /// <summary>Rounds half to even, as Unity does.</summary>
-        public static float Round(float _f) { return (float)Math.Round(_f); }
-        public static int RoundToInt(float _f) { return (int)Math.Round(_f); }
-        public static int FloorToInt(float _f) { return (int)Math.Floor(_f); }
-        public static int CeilToInt(float _f) { return (int)Math.Ceiling(_f); }
-        public static float Sign(float _f) { return _f >= 0f ? 1f : -1f; }
 
         public static float Clamp(float _v, float _min, float _max)
         {
@@ -43,21 +34,6 @@ namespace UnityEngine
 
         public static float Clamp01(float _v) { return Clamp(_v, 0f, 1f); }
         public static float Lerp(float _a, float _b, float _t) { return _a + (_b - _a) * Clamp01(_t); }
-        public static float LerpUnclamped(float _a, float _b, float _t) { return _a + (_b - _a) * _t; }
-
-        public static float MoveTowards(float _current, float _target, float _maxDelta)
-        {
-            if (Abs(_target - _current) <= _maxDelta)
-            {
-                return _target;
-            }
-            return _current + Sign(_target - _current) * _maxDelta;
-        }
-
-        public static bool Approximately(float _a, float _b)
-        {
-            return Abs(_b - _a) < Max(1e-6f * Max(Abs(_a), Abs(_b)), float.Epsilon * 8f);
-        }
 
         /// <summary>Wraps _t into [0, _length).</summary>
         public static float Repeat(float _t, float _length)

@@ -1,13 +1,10 @@
 // Stand-in for Unity's physics queries: Physics ray and line casts against sphere and box colliders.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     /// <summary>Base of the colliders; only enabled colliders of active objects are hit.</summary>
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         /// <summary>Distance along _ray to where it enters this collider, or -1 when it misses.</summary>
         internal virtual float Intersect(Ray _ray, out Vector3 _normal)
@@ -26,9 +23,8 @@ namespace UnityEngine
         internal override float Intersect(Ray _ray, out Vector3 _normal)
         {
             _normal = Vector3.zero;
-            Transform t = transform;
-            Vector3 s = t.lossyScale;
-            Vector3 c = t.position + t.rotation * Vector3.Scale(center, s);
+            Vector3 s = transform.lossyScale;
+            Vector3 c = transform.position + transform.rotation * Vector3.Scale(center, s);
             float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
             Vector3 oc = _ray.origin - c;
             float b = Vector3.Dot(oc, _ray.direction);
@@ -111,37 +107,16 @@ namespace UnityEngine
         public Vector3 point;
         public Vector3 normal;
         public float distance;
-
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     /// <summary>A bit mask of layers; converts to and from int.</summary>
     [System.Serializable]
     public struct LayerMask
     {
-        /// <summary>Layer names by index; the first few as in a fresh Unity project.</summary>
-        public static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
         public int value;
 
         public static implicit operator int(LayerMask _m) { return _m.value; }
         public static implicit operator LayerMask(int _v) { return new LayerMask { value = _v }; }
-
-        public static int NameToLayer(string _name) { return System.Array.IndexOf(names, _name); }
-
-        public static int GetMask(params string[] _names)
-        {
-            int m = 0;
-            foreach (string n in _names)
-            {
-                int l = NameToLayer(n);
-                if (l >= 0)
-                {
-                    m |= 1 << l;
-                }
-            }
-            return m;
-        }
     }
 
     /// <summary>Ray and line casts over the enabled colliders of active objects, nearest hit first.</summary>
@@ -155,57 +130,10 @@ namespace UnityEngine
             return Raycast(_ray, out _hit, float.PositiveInfinity, DefaultRaycastLayers);
         }
 
-        public static bool Raycast(Ray _ray, out RaycastHit _hit, float _maxDistance)
-        {
-            return Raycast(_ray, out _hit, _maxDistance, DefaultRaycastLayers);
-        }
-
+        /// <summary>The nearest hit within _maxDistance on the mask's layers.</summary>
         public static bool Raycast(Ray _ray, out RaycastHit _hit, float _maxDistance, int _layerMask)
         {
             _hit = new RaycastHit();
-            RaycastHit[] all = RaycastAll(_ray, _maxDistance, _layerMask);
-            if (all.Length == 0)
-            {
-                return false;
-            }
-            _hit = all[0];
-            return true;
-        }
-
-        public static bool Raycast(Vector3 _origin, Vector3 _direction, out RaycastHit _hit)
-        {
-            return Raycast(new Ray(_origin, _direction), out _hit, float.PositiveInfinity, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 _origin, Vector3 _direction, out RaycastHit _hit, float _maxDistance)
-        {
-            return Raycast(new Ray(_origin, _direction), out _hit, _maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Vector3 _origin, Vector3 _direction, out RaycastHit _hit, float _maxDistance, int _layerMask)
-        {
-            return Raycast(new Ray(_origin, _direction), out _hit, _maxDistance, _layerMask);
-        }
-
-        public static bool Linecast(Vector3 _start, Vector3 _end)
-        {
-            return Linecast(_start, _end, out RaycastHit _, DefaultRaycastLayers);
-        }
-
-        public static bool Linecast(Vector3 _start, Vector3 _end, out RaycastHit _hit)
-        {
-            return Linecast(_start, _end, out _hit, DefaultRaycastLayers);
-        }
-
-        public static bool Linecast(Vector3 _start, Vector3 _end, out RaycastHit _hit, int _layerMask)
-        {
-            return Raycast(new Ray(_start, _end - _start), out _hit, Vector3.Distance(_start, _end), _layerMask);
-        }
-
-        /// <summary>Every hit within _maxDistance on the mask's layers, nearest first.</summary>
-        public static RaycastHit[] RaycastAll(Ray _ray, float _maxDistance, int _layerMask)
-        {
-            List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Collider c in Object.FindObjectsOfType<Collider>())
             {
                 if (!c.enabled || (_layerMask & (1 << c.gameObject.layer)) == 0)
@@ -213,13 +141,22 @@ namespace UnityEngine
                     continue;
                 }
                 float d = c.Intersect(_ray, out Vector3 n);
-                if (d >= 0f && d <= _maxDistance)
+                if (d >= 0f && d <= _maxDistance && (_hit.collider == null || d < _hit.distance))
                 {
-                    hits.Add(new RaycastHit { collider = c, point = _ray.GetPoint(d), normal = n, distance = d });
+                    _hit = new RaycastHit { collider = c, point = _ray.GetPoint(d), normal = n, distance = d };
                 }
             }
-            hits.Sort((_a, _b) => _a.distance.CompareTo(_b.distance));
-            return hits.ToArray();
+            return _hit.collider != null;
+        }
+
+        public static bool Raycast(Vector3 _origin, Vector3 _direction, out RaycastHit _hit, float _maxDistance)
+        {
+            return Raycast(new Ray(_origin, _direction), out _hit, _maxDistance, DefaultRaycastLayers);
+        }
+
+        public static bool Linecast(Vector3 _start, Vector3 _end, out RaycastHit _hit, int _layerMask)
+        {
+            return Raycast(new Ray(_start, _end - _start), out _hit, Vector3.Distance(_start, _end), _layerMask);
         }
     }
 }

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     /// <summary>Unit quaternion rotation; Euler(x, y, z) = AngleAxis(y, up) * AngleAxis(x, right) * AngleAxis(z, forward).</summary>
     [Serializable]
-    public struct Quaternion : IEquatable<Quaternion>
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -65,7 +65,6 @@ namespace UnityEngine
                 }
                 return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
             }
-            set { this = Euler(value); }
         }
 
         static float Wrap(float _deg)
@@ -146,8 +145,6 @@ namespace UnityEngine
             return m < 1e-10f ? identity : new Quaternion(_q.x / m, _q.y / m, _q.z / m, _q.w / m);
         }
 
-        public Quaternion normalized { get { return Normalize(this); } }
-
         public static float Dot(Quaternion _a, Quaternion _b) { return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z + _a.w * _b.w; }
 
         public static Quaternion Inverse(Quaternion _q) { return new Quaternion(-_q.x, -_q.y, -_q.z, _q.w); }
@@ -158,8 +155,6 @@ namespace UnityEngine
             float d = Mathf.Min(Mathf.Abs(Dot(_a, _b)), 1f);
             return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
         }
-
-        public static Quaternion Lerp(Quaternion _a, Quaternion _b, float _t) { return LerpUnclamped(_a, _b, Mathf.Clamp01(_t)); }
 
         public static Quaternion LerpUnclamped(Quaternion _a, Quaternion _b, float _t)
         {
@@ -217,13 +212,5 @@ namespace UnityEngine
             Vector3 t = 2f * Vector3.Cross(u, _v);
             return _v + _q.w * t + Vector3.Cross(u, t);
         }
-
-        public static bool operator ==(Quaternion _a, Quaternion _b) { return Dot(_a, _b) > 0.999999f; }
-        public static bool operator !=(Quaternion _a, Quaternion _b) { return !(_a == _b); }
-
-        public bool Equals(Quaternion _o) { return x == _o.x && y == _o.y && z == _o.z && w == _o.w; }
-        public override bool Equals(object _o) { return _o is Quaternion q && Equals(q); }
-        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
-        public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F5}, {1:F5}, {2:F5}, {3:F5})", x, y, z, w); }
     }
 }

@@ -19,31 +19,20 @@ namespace UnityEngine
             width = _width;
             height = _height;
         }
-
-        public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height); }
     }
 
     /// <summary>A half-line from origin along a normalized direction.</summary>
     public struct Ray
     {
-        Vector3 dir;
-
         public Vector3 origin;
+        public Vector3 direction;
 
         public Ray(Vector3 _origin, Vector3 _direction)
         {
             origin = _origin;
-            dir = _direction.normalized;
+            direction = _direction.normalized;
         }
 
-        public Vector3 direction
-        {
-            get { return dir; }
-            set { dir = value.normalized; }
-        }
-
-        public Vector3 GetPoint(float _distance) { return origin + dir * _distance; }
-
-        public override string ToString() { return "Origin: " + origin + ", Dir: " + dir; }
+        public Vector3 GetPoint(float _distance) { return origin + direction * _distance; }
     }
 }

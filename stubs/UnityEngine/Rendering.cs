@@ -1,5 +1,4 @@
-// Stand-in for Unity's renderers, materials, textures, sprites and lights: plain data, nothing is drawn.
-using System.Collections.Generic;
+// Stand-in for Unity's renderers, materials, shaders, sprites and lights: plain data, nothing is drawn.
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine.Rendering
@@ -7,38 +6,18 @@ namespace UnityEngine.Rendering
     public enum ShadowCastingMode
     {
         Off,
-        On,
-        TwoSided,
-        ShadowsOnly
+        On
     }
 
     public enum ReflectionProbeUsage
     {
         Off,
-        BlendProbes,
-        BlendProbesAndSkybox,
-        Simple
+        BlendProbes
     }
 }
 
 namespace UnityEngine
 {
-    /// <summary>An image; only its name and size are kept.</summary>
-    public class Texture : Object
-    {
-        public int width;
-        public int height;
-    }
-
-    public class Texture2D : Texture
-    {
-        public Texture2D(int _width, int _height)
-        {
-            width = _width;
-            height = _height;
-        }
-    }
-
     /// <summary>A 2D image for UI; only its name is kept.</summary>
     public class Sprite : Object
     {
@@ -54,14 +33,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Colour and texture placement per texture property; "_MainTex" is mainTexture's.</summary>
+    /// <summary>A shader and the main texture's placement.</summary>
     public class Material : Object
     {
         public Shader shader;
-        public Color color = Color.white;
-        public Texture mainTexture;
-        Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
+        public Vector2 mainTextureOffset;
+        public Vector2 mainTextureScale = new Vector2(1f, 1f);
 
         public Material()
         {
@@ -72,41 +49,14 @@ namespace UnityEngine
             shader = _shader;
         }
 
-        /// <summary>A copy of _source (colour, texture, offsets and scales).</summary>
+        /// <summary>A copy of _source (name, shader and texture placement).</summary>
         public Material(Material _source)
         {
             name = _source.name;
             shader = _source.shader;
-            color = _source.color;
-            mainTexture = _source.mainTexture;
-            offsets = new Dictionary<string, Vector2>(_source.offsets);
-            scales = new Dictionary<string, Vector2>(_source.scales);
+            mainTextureOffset = _source.mainTextureOffset;
+            mainTextureScale = _source.mainTextureScale;
         }
-
-        public Vector2 mainTextureOffset
-        {
-            get { return GetTextureOffset("_MainTex"); }
-            set { SetTextureOffset("_MainTex", value); }
-        }
-
-        public Vector2 mainTextureScale
-        {
-            get { return GetTextureScale("_MainTex"); }
-            set { SetTextureScale("_MainTex", value); }
-        }
-
-        public Vector2 GetTextureOffset(string _name)
-        {
-            return offsets.TryGetValue(_name, out Vector2 v) ? v : Vector2.zero;
-        }
-
-        public Vector2 GetTextureScale(string _name)
-        {
-            return scales.TryGetValue(_name, out Vector2 v) ? v : Vector2.one;
-        }
-
-        public void SetTextureOffset(string _name, Vector2 _value) { offsets[_name] = _value; }
-        public void SetTextureScale(string _name, Vector2 _value) { scales[_name] = _value; }
     }
 
     /// <summary>
@@ -119,7 +69,6 @@ namespace UnityEngine
 
         public bool enabled = true;
         public Material sharedMaterial;
-        public Material[] sharedMaterials;
         public Rendering.ShadowCastingMode shadowCastingMode = Rendering.ShadowCastingMode.On;
         public Rendering.ReflectionProbeUsage reflectionProbeUsage = Rendering.ReflectionProbeUsage.BlendProbes;
 
@@ -141,60 +90,24 @@ namespace UnityEngine
                 owned.AddOrUpdate(this, value);
             }
         }
-
-        public Material[] materials
-        {
-            get { return sharedMaterials != null ? sharedMaterials : new[] { material }; }
-            set
-            {
-                sharedMaterials = value;
-                material = value.Length > 0 ? value[0] : null;
-            }
-        }
     }
 
     public class MeshRenderer : Renderer
     {
     }
 
-    public class SkinnedMeshRenderer : Renderer
-    {
-    }
-
-    /// <summary>A polyline through positionCount points.</summary>
+    /// <summary>A polyline; draws nothing, so its points are not kept.</summary>
     public class LineRenderer : Renderer
     {
-        Vector3[] points = new Vector3[0];
-
-        public int positionCount
-        {
-            get { return points.Length; }
-            set { System.Array.Resize(ref points, value); }
-        }
-
         /// <summary>Unity's older name of positionCount.</summary>
-        public int numPositions
-        {
-            get { return positionCount; }
-            set { positionCount = value; }
-        }
+        public int numPositions;
 
-        public void SetPosition(int _index, Vector3 _pos) { points[_index] = _pos; }
-        public Vector3 GetPosition(int _index) { return points[_index]; }
-
-        /// <summary>Copies up to positionCount points, as Unity does.</summary>
-        public void SetPositions(Vector3[] _positions)
-        {
-            System.Array.Copy(_positions, points, Mathf.Min(_positions.Length, points.Length));
-        }
+        public void SetPositions(Vector3[] _positions) { }
     }
 
     /// <summary>A trail left behind a moving object; draws nothing.</summary>
     public class TrailRenderer : Renderer
     {
-        public float time = 5f;
-        public bool emitting = true;
-
         public void Clear() { }
     }
 

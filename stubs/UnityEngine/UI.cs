@@ -15,7 +15,6 @@ namespace UnityEngine.UI
         /// <summary>Stand-in only: called with the Text whose text property has just changed.</summary>
         public static System.Action<Text> changed;
         [SerializeField] private string m_Text = "";
-        public int fontSize = 14;
 
         public string text
         {
@@ -54,23 +53,13 @@ namespace UnityEngine.UI
 
     public class Button : Selectable
     {
-        [System.Serializable]
-        public class ButtonClickedEvent : UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public UnityEvent onClick = new UnityEvent();
     }
 
     /// <summary>A check box; setting isOn to a new value raises onValueChanged.</summary>
     public class Toggle : Selectable
     {
-        [System.Serializable]
-        public class ToggleEvent : UnityEvent<bool>
-        {
-        }
-
-        public ToggleEvent onValueChanged = new ToggleEvent();
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
         [SerializeField] private bool m_IsOn;
 
         public bool isOn
@@ -88,16 +77,10 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>A slider; value is clamped to [minValue, maxValue] (rounded when wholeNumbers) and a change raises onValueChanged.</summary>
+    /// <summary>A slider; value is clamped to [minValue, maxValue] and a change raises onValueChanged.</summary>
     public class Slider : Selectable
     {
-        [System.Serializable]
-        public class SliderEvent : UnityEvent<float>
-        {
-        }
-
-        public SliderEvent onValueChanged = new SliderEvent();
-        public bool wholeNumbers;
+        public UnityEvent<float> onValueChanged = new UnityEvent<float>();
         [SerializeField] private float m_MinValue;
         [SerializeField] private float m_MaxValue = 1f;
         [SerializeField] private float m_Value;
@@ -131,10 +114,6 @@ namespace UnityEngine.UI
         void Set(float _v)
         {
             _v = Mathf.Clamp(_v, m_MinValue, m_MaxValue);
-            if (wholeNumbers)
-            {
-                _v = Mathf.Round(_v);
-            }
             if (_v == m_Value)
             {
                 return;
@@ -147,10 +126,9 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-    /// <summary>The root of a UI; only its settings are kept.</summary>
+    /// <summary>The root of a UI; nothing is kept.</summary>
     public class Canvas : Behaviour
     {
-        public int sortingOrder;
     }
 }
 
@@ -159,7 +137,6 @@ namespace UnityEngine.EventSystems
     /// <summary>Unity's UI event hub; nothing here is used by the game but the namespace.</summary>
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current;
     }
 }
 

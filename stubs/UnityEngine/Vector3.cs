@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     /// <summary>3D vector with Unity's members and operators.</summary>
     [Serializable]
-    public struct Vector3 : IEquatable<Vector3>
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -16,13 +16,6 @@ namespace UnityEngine
             x = _x;
             y = _y;
             z = _z;
-        }
-
-        public Vector3(float _x, float _y)
-        {
-            x = _x;
-            y = _y;
-            z = 0f;
         }
 
         public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
@@ -56,8 +49,6 @@ namespace UnityEngine
                 return m > 1e-5f ? this / m : zero;
             }
         }
-
-        public void Normalize() { this = normalized; }
 
         public static float Distance(Vector3 _a, Vector3 _b) { return (_a - _b).magnitude; }
         public static float Dot(Vector3 _a, Vector3 _b) { return _a.x * _b.x + _a.y * _b.y + _a.z * _b.z; }
@@ -100,8 +91,7 @@ namespace UnityEngine
         public static bool operator ==(Vector3 _a, Vector3 _b) { return (_a - _b).sqrMagnitude < 1e-10f; }
         public static bool operator !=(Vector3 _a, Vector3 _b) { return !(_a == _b); }
 
-        public bool Equals(Vector3 _o) { return x == _o.x && y == _o.y && z == _o.z; }
-        public override bool Equals(object _o) { return _o is Vector3 v && Equals(v); }
+        public override bool Equals(object _o) { return _o is Vector3 v && x == v.x && y == v.y && z == v.z; }
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
         public override string ToString() { return string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
     }
