@@ -151,8 +151,8 @@ public static class BattleScenes
     }
 
     /// <summary>The battle canvas with GUI_Controller: both control layouts (the same button names, only
-    /// one survives Awake), the pause menu, the end-of-round panel and the timed-level parts; Fill
-    /// makes the parts nothing reads.</summary>
+    /// one survives Awake), the pause menu, the end-of-round panel, the timed-level parts and the top
+    /// view's back button; Fill makes the parts nothing reads.</summary>
     private static void Gui()
     {
         Transform canvas = Build.Add<Canvas>("Canvas").transform;
@@ -252,6 +252,12 @@ public static class BattleScenes
         Build.Set(gui, "targetsHaveDoTxt", Build.Add<Text>("Targets", time.transform));
         Build.Set(gui, "extraSeconds", Build.Add<Text>("ExtraSeconds", time.transform).gameObject);
         Build.Set(gui, "endTimeMenu", EndTimePanel(gui, g));
+
+        // Back from the top view (hidden until an item flies the camera up): no item is placed.
+        Button back = Build.Button("backFromTopBtn", g, gui.ReturnInterface);
+        back.onClick.AddListener(() => { CameraController.init.CamBack(); back.gameObject.SetActive(false); });
+        back.gameObject.SetActive(false);
+        Build.Set(gui, "backFromTopBtn", back.gameObject);
         Build.Fill(gui);
     }
 
@@ -349,14 +355,17 @@ public static class BattleScenes
         GameObject hit = Build.Prefab("HitPopup");
         hit.AddComponent<Animation>();
         HitModule module = hit.AddComponent<HitModule>();
-        Build.Add<Text>("HitText", hit.transform);
+        // Each icon (hidden until HitModule shows it) holds the Text that Repaired counts down and
+        // hides; the armour text comes after them, so a pop-up back in the pool still finds it.
         string[] icons = { "TrackIcon", "FuelIcon", "AmmoIcon", "GunIcon" };
         GameObject[] iconGos = new GameObject[icons.Length];
         for (int i = 0; i < icons.Length; i++)
         {
-            iconGos[i] = Build.Go(icons[i], hit.transform);
+            iconGos[i] = Build.Add<Text>(icons[i], hit.transform).gameObject;
+            iconGos[i].SetActive(false);
         }
         Build.Set(module, "icons", iconGos);
+        Build.Add<Text>("HitText", hit.transform);
         Build.Pool(503, hit);
         GameObject msg = Build.Prefab("Message");
         msg.AddComponent<RectTransform>();

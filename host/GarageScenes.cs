@@ -19,6 +19,8 @@ public static class GarageScenes
     private static readonly int[] gunHp = { 1000, 1200, 1500, 2000 };
     private static readonly int[] gunPrice = { 0, 10000, 25000, 50000 };
     private static readonly int[] skinPrices = { 0, 10, 20, 30, 50 };
+    /// <summary>The game's store page, opened by the rate-app panel's RateBtn.</summary>
+    private const string StoreLink = "https://store.example/apps/tank-gun";
 
     /// <summary>The loading screen: StartGame, its permission window (AllowBtn) and language panel.</summary>
     public static void Loading()
@@ -198,15 +200,20 @@ public static class GarageScenes
         Build.Set(cam, "amoToggle", amo);
         Build.Set(cam, "myBoxesToggle", boxes);
 
-        // Side panels, boxes and their reward window.
-        GameObject side = Build.Go("mySidePanel", canvas);
+        // Side panels (each under a holder with its slide animation and toggle), boxes and their reward window.
+        Animation sideHolder = Build.Add<Animation>("SidePanel", canvas);
+        Build.Add<Toggle>("SidePanelToggle", sideHolder.transform).onValueChanged.AddListener(cam.ShowHideSidePanel);
+        GameObject side = Build.Go("mySidePanel", sideHolder.transform);
         for (int i = 0; i < 5; i++)
         {
             int id = i;
             Build.Button("BuyItem" + i + "Btn", side.transform, () => cam.BuyItem(id));
         }
         Build.Set(cam, "mySidePanel", side);
-        GameObject leftSide = Build.Go("mySideLeftPanel", canvas);
+        Build.Set(cam, "mySidePanelAnim", sideHolder);
+        Animation leftHolder = Build.Add<Animation>("LeftSidePanel", canvas);
+        Build.Add<Toggle>("LeftSidePanelToggle", leftHolder.transform).onValueChanged.AddListener(cam.ShowHideSidePanelLeft);
+        GameObject leftSide = Build.Go("mySideLeftPanel", leftHolder.transform);
         Build.Button("PlayBtn", leftSide.transform, () => cam.LoadLevel("Level"));
         for (int i = 0; i < 3; i++)
         {
@@ -214,6 +221,7 @@ public static class GarageScenes
             Build.Button(level + "Btn", leftSide.transform, () => cam.LoadLevel(level));
         }
         Build.Set(cam, "mySideLeftPanel", leftSide);
+        Build.Set(cam, "myLeftSidePanel", leftHolder);
         Build.Button("OpenBoxBtn", canvas, () => cam.OpenBoxBtn());
 
         BoxRewardWindow reward = Build.Add<BoxRewardWindow>("rewardWindow", canvas);
@@ -245,6 +253,14 @@ public static class GarageScenes
         Build.Set(cam, "exitPanel", exit);
         GameObject rate = Build.Go("rateAppPanel", canvas);
         rate.SetActive(false);
+        Build.Button("RateBtn", rate.transform, () =>
+        {
+            cam.OpenUrl(StoreLink);
+            Core.myData.settings.rated = true;
+            Core.SaveData();
+            rate.SetActive(false);
+        });
+        Build.Button("RateLaterBtn", rate.transform, () => rate.SetActive(false));
         Build.Set(cam, "rateAppPanel", rate);
         GameObject news = Build.Go("newsGO", canvas);
         news.SetActive(false);
@@ -295,7 +311,7 @@ public static class GarageScenes
         {
             windows[i] = "TutWindow" + i;
         }
-        Tutorial(windows, new[] { side, leftSide, moduls }, "SkipBtn");
+        Tutorial(windows, new[] { sideHolder.gameObject, leftHolder.gameObject, moduls }, "SkipBtn");
     }
 
     /// <summary>Gun _id's prefab (the garage's myGuns, the battles' pool 1000 + _id): Gun_Controller,
@@ -326,7 +342,7 @@ public static class GarageScenes
         Material[] mats = new Material[5];
         for (int i = 0; i < mats.Length; i++)
         {
-            mats[i] = new Material(Shader.Find("Standard")) { name = "Skin" + _id + "_" + i };
+            mats[i] = new Material { name = "Skin" + _id + "_" + i };
         }
         Build.Set(bake, "mySkins", mats);
         Build.Set(bake, "resultToParent", true);

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: registers the scene builders, loads "Loading" and runs the frames, driven by commands read
-/// from standard input one a line (see Run). `call` and `click` run during a frame's Update, as Unity's
+/// from standard input one a line (see Run). `call`, `click` and `slide` run during a frame's Update, as Unity's
 /// event system does; a drag is spread over ten frames; after each command one more frame runs so its
 /// effects settle.
 /// </summary>
@@ -84,7 +84,7 @@ public static class Program
         }
     }
 
-    /// <summary>Runs one command: call, click, gui, tap, drag, key, wait, load or quit.</summary>
+    /// <summary>Runs one command: call, click, slide, gui, tap, drag, key, wait, load or quit.</summary>
     public static void Run(string _line)
     {
         string[] w = _line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -97,6 +97,7 @@ public static class Program
         {
             case "call": InFrame(() => Call(w[1], w.Skip(2).ToArray())); break;
             case "click": InFrame(() => Click(rest)); break;
+            case "slide": InFrame(() => ((Slider)Interactable(w[1], typeof(Slider))).value = F(w[2])); break;
             case "gui": GUI.clicked = rest; Engine.Frame(); GUI.clicked = null; break;
             case "tap":
                 Vector2 p = w.Length == 3 ? new Vector2(F(w[1]), F(w[2])) : ScreenPoint(rest);
@@ -182,16 +183,23 @@ public static class Program
         }
     }
 
-    /// <summary>Clicks the active Button of that name, or flips the active Toggle of that name; one that
-    /// is not interactable refuses, as on screen.</summary>
-    private static void Click(string _name)
+    /// <summary>The active control of that name and one of those types; one that is not interactable
+    /// refuses, as on screen.</summary>
+    private static Selectable Interactable(string _name, params Type[] _types)
     {
-        Selectable s = UnityEngine.Object.FindObjectsOfType<Selectable>().FirstOrDefault(_s => _s.gameObject.name == _name && (_s is Button || _s is Toggle))
-            ?? throw new Exception("no active Button or Toggle " + _name);
+        Selectable s = UnityEngine.Object.FindObjectsOfType<Selectable>().FirstOrDefault(_s => _s.gameObject.name == _name && _types.Contains(_s.GetType()))
+            ?? throw new Exception("no active " + string.Join(" or ", _types.Select(_t => _t.Name)) + " " + _name);
         if (!s.interactable)
         {
             throw new Exception(_name + " is not interactable");
         }
+        return s;
+    }
+
+    /// <summary>Clicks the active Button of that name, or flips the active Toggle of that name.</summary>
+    private static void Click(string _name)
+    {
+        Selectable s = Interactable(_name, typeof(Button), typeof(Toggle));
         if (s is Button b)
         {
             b.onClick.Invoke();
@@ -216,7 +224,7 @@ public static class Program
     /// <summary>Runs one frame with one touch of finger 0.</summary>
     private static void Touch(Vector2 _at, Vector2 _delta, TouchPhase _phase)
     {
-        Input.touches = new[] { new Touch { fingerId = 0, position = _at, deltaPosition = _delta, phase = _phase } };
+        Input.touches = new[] { new Touch { position = _at, deltaPosition = _delta, phase = _phase } };
         Engine.Frame();
         Input.touches = new Touch[0];
     }

@@ -31,11 +31,6 @@ public class Ads_Controller : MonoBehaviour
 
     void Awake()
     {
-        if (init != null && init != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
         init = this;
         DontDestroyOnLoad(gameObject);
         Advertisement.Initialize(gameId);

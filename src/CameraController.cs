@@ -4,7 +4,7 @@ using UnityEngine;
 /// The battle cameras. This object follows the player's gun each frame (its cameras are its
 /// children); the scope camera is shown while scoped. CamFly moves the main camera to a top view;
 /// the next tap on the ground hands its point to the chosen support item and brings the camera
-/// back.
+/// back; backFromTopBtn brings it back (CamBack) without placing the item.
 /// </summary>
 public class CameraController : MonoBehaviour
 {
@@ -71,7 +71,7 @@ public class CameraController : MonoBehaviour
     /// <summary>
     /// Puts the main camera back behind the gun and forgets the waiting item.
     /// </summary>
-    private void CamBack()
+    public void CamBack()
     {
         flyItem = 0;
         mainCam.transform.localPosition = camPosition;

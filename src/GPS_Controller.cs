@@ -25,8 +25,7 @@ public class GPS_Controller : MonoBehaviour
     public void CreateNewSnapshot()
     {
         Core.SaveData();
-        string description = "Money " + Core.myData.myMoney + ", gold " + Core.myData.myGold;
-        GooglePlaySavedGamesManager.Instance.CreateNewSnapshot("Save " + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), description, File.ReadAllBytes(Core.dataPath));
+        GooglePlaySavedGamesManager.Instance.CreateNewSnapshot("Save " + System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), File.ReadAllBytes(Core.dataPath));
     }
 
     /// <summary>

@@ -466,6 +466,7 @@ public class GUI_Controller : MonoBehaviour
         hm.GetComponent<HitModule>().Hit(_m);
         hm.transform.SetParent(transform);
         hm.transform.position = Camera.main.WorldToScreenPoint(_pos);
+        StartCoroutine(Repaired(hm, _t));
     }
 
     IEnumerator Repaired(GameObject _icon, float _time)

@@ -93,7 +93,8 @@ public class Player_Controller : MonoBehaviour
     /// <summary>
     /// Fires the selected shell when the reload (the shoot button's fill) is complete. Shell 0 is
     /// unlimited; shells 1 (fugas: sets the fuel tank on fire), 2 (podkal: breaks armorBreak armor)
-    /// and 3 (comul: ignores armor) spend ammunition.
+    /// and 3 (comul: ignores armor) spend ammunition. A track hit shows the module pop-up's icon 0
+    /// for the repair (10 s, 12 s in a timed level), a fugas hit icon 1 for the fire (16 s).
     /// </summary>
     public void GunShoot()
     {
@@ -132,14 +133,17 @@ public class Player_Controller : MonoBehaviour
         if (part == "LeftTrack")
         {
             tank.HitLeftTrack();
+            GUI_Controller.init.HitShells(0, hit.point, tank.timeLevel ? 12 : 10);
         }
         else if (part == "RightTrack")
         {
             tank.HitRightTrack();
+            GUI_Controller.init.HitShells(0, hit.point, tank.timeLevel ? 12 : 10);
         }
         if (shell == 1)
         {
             tank.HitBak();
+            GUI_Controller.init.HitShells(1, hit.point, 16);
         }
         else if (shell == 2)
         {

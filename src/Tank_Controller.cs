@@ -261,6 +261,7 @@ public class Tank_Controller : MonoBehaviour {
         hp = (int)maxHP;
         armor = (int)baseArmor;
         death = false;
+        target = null;
         if (top != null)
         {
             top.localEulerAngles = Vector3.zero;
@@ -489,7 +490,7 @@ public class Tank_Controller : MonoBehaviour {
                 // more it is within 2 degrees and may fire.
                 if (dot < 178)
                 {
-                    Vector3 targetGun = target.position + Vector3.up;
+                    Vector3 targetGun = target.position;
                     lookTo = Quaternion.LookRotation(targetGun - gun.transform.position);
                     gun.transform.rotation = Quaternion.Slerp(gun.transform.rotation, lookTo, scopeSpeed * Time.deltaTime);
 

@@ -62,6 +62,14 @@ public class BattleRulesTests : BattleTest
         Assert.True(Active("EndGameMenu") && !Spawner_Controller.instant.gameStarted);
     }
 
+    [Fact]
+    public void A_tank_that_stops_8_units_from_the_gun_aims_within_2_degrees_and_hits()
+    {
+        Battle().transform.position = new Vector3(0, 0, 12);
+        Run("wait 8");
+        Assert.Equal("950", TextOf("HpText"));
+    }
+
     [Theory]
     [InlineData(28499, 2)]
     [InlineData(28500, 1)]
@@ -112,14 +120,14 @@ public class BattleRulesTests : BattleTest
     }
 
     [Theory]
-    [InlineData("KatushaBtn", 2, 120)]
-    [InlineData("MinesBtn", 3, 40)]
-    public void Katusha_and_mines_hit_the_tank_at_the_tap_then_cool_down(string _button, int _item, float _cooldown)
+    [InlineData("KatushaBtn", 2, 120, 0.5f, 0)] // 8 rockets of 160 / 20, two of them critical: 80 of 160 left
+    [InlineData("MinesBtn", 3, 40, null, 1)] // destroyed: its bar is back in pool 500
+    public void Katusha_and_mines_hit_the_tank_at_the_tap_then_cool_down(string _button, int _item, float _cooldown, float? _fill, int _kills)
     {
         Battle();
         Run("click " + _button, "tap Tank2(Clone)", "wait 2.5");
-        Image bar = Find<Image>("HpBar(Clone)");
-        Assert.True(bar == null || bar.fillAmount < 1);
+        Assert.Equal(_fill, Find<Image>("HpBar(Clone)")?.fillAmount);
+        Assert.Equal(_kills, (int)P.tankKilledOverAll);
         Assert.Equal(0, (int)Core.myData.myItems[_item]);
         Assert.False(Find<Button>(_button).interactable);
         Assert.InRange(Find<Image>(_button.Replace("Btn", "Cooldown")).fillAmount * _cooldown, 2, 3);

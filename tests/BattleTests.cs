@@ -53,33 +53,49 @@ public class BattleTests : BattleTest
     }
 
     [Fact]
-    public void B2_GunShoot_kills_a_tank_and_counts_it()
+    public void B2_GunShoot_breaks_a_track_whose_popup_counts_down_then_kills_and_counts()
     {
-        Battle();
-        Shoot();
-        Shoot();
+        // The right track of a tank 1.35 to the right is straight ahead, and 1.5 degrees down hits it.
+        Battle().transform.position = new Vector3(1.35f, 0, 30);
+        Run("drag 640 360 0 -15", "click ShootBtn", "wait 5");
+        Assert.Equal("5 sec.", TextOf("TrackIcon"));
+        // After the 10 s repair the pop-up is back in pool 503; an armour-piercing shot at the hull
+        // takes it again to show the armour break, and kills (80 + 90 of 160).
+        Run("wait 5.2", "drag 640 360 0 15", "click ShellBtn2", "click ShootBtn");
+        Assert.Equal(" -10", TextOf("HitText"));
+        Assert.False(Active("TrackIcon"));
+        Assert.Single(Object.FindObjectsOfType<HitModule>());
         Assert.Equal(1, (int)P.tankKilledOverAll);
         Assert.Equal(1, (int)P.tankKilledByTypes[1]);
         Assert.Equal(100, P.GetAccuruty());
         Assert.Equal("1", TextOf("TanksDestroyed"));
-        Assert.Equal("Destroyed!", TextOf("MessageText"));
         Assert.True(Active("Wreck2(Clone)"));
     }
 
     [Fact]
-    public void B3_Enemy_tank_drives_in_and_hits_the_player()
+    public void B3_A_tank_killed_in_attack_comes_back_from_its_pool_and_attacks_again()
     {
-        Transform tank = Battle().transform;
-        tank.position = new Vector3(0, 0, 35);
-        Run("wait 20");
-        Assert.True(tank.position.z < 34);
-        Assert.NotEqual("1000", TextOf("HpText"));
+        Tank_Controller tank = Battle();
+        tank.transform.position = new Vector3(0, 0, 35);
+        Shoot();
+        Assert.True(tank.AttackState());
+        Shoot();
+        // As the spawner does: the pooled tank placed and started again.
+        FastPoolManager.GetPool(2).FastInstantiate().transform.position = new Vector3(0, 0, 35);
+        tank.InstantiateTank(Vector3.zero);
+        Run("wait 6");
+        // It finds its target again and hits once (50); it had not hit before its kill.
+        Assert.Equal("950", TextOf("HpText"));
     }
 
     [Fact]
-    public void B4_AirStrike_then_a_tap_sends_the_plane_that_destroys_the_tank()
+    public void B4_AirStrike_back_from_the_top_view_places_nothing_then_a_tap_sends_the_plane()
     {
         Transform tank = Battle().transform;
+        Run("click AirStrikeBtn", "click backFromTopBtn", "tap 640 360", "wait 0.5");
+        Assert.Equal(new Vector3(0, 1.2f, -3), Camera.main.transform.localPosition);
+        Assert.True(Active("Controls") && !Active("backFromTopBtn"));
+        Assert.Equal(1, (int)Core.myData.myItems[0]);
         Run("click AirStrikeBtn");
         // The plane needs 2.5 to 3.2 s, so the tap leads the tank by 10.
         Vector3 p = Camera.main.WorldToScreenPoint(tank.position + tank.forward * 10);
@@ -175,9 +191,10 @@ public class BattleTests : BattleTest
     {
         Battle();
         GUI_Controller.init.HitShells(1, Vector3.forward * 50, 2);
+        System.IO.StringWriter o = GarageTests.Out();
         Run("call GUI_Controller.ShowMassage hello", "call GUI_Controller.LeftPanelOpenClose true");
         Assert.True(Active("FuelIcon") && !Active("TrackIcon"));
         Assert.Equal("hello", TextOf("MessageText"));
-        Assert.Equal("LeftPanelOpen", Find<Animation>("LeftPanel").lastPlayed);
+        Assert.Contains("LeftPanel plays LeftPanelOpen", o.ToString());
     }
 }

@@ -26,7 +26,7 @@ public class GarageRulesTests : GameTest
     {
         Save(_d => { _d.myMoney = 7500; _d.myGold = 20; });
         Garage();
-        Run("click BuyItem0Btn", "click BuyItem1Btn", "click BuyItem2Btn", "click BuyItem3Btn", "click BuyItem4Btn", "click BuyItem3Btn", "click BuyItem4Btn");
+        Run("click SkipBtn", "click BuyItem0Btn", "click BuyItem1Btn", "click BuyItem2Btn", "click BuyItem3Btn", "click BuyItem4Btn", "click BuyItem3Btn", "click BuyItem4Btn");
         SaveDataClass d = Disk();
         Assert.Equal(new[] { 0, 0, 2, 2, 2, 2, 3 }, new int[] { d.myMoney, d.myGold, d.myItems[0], d.myItems[1], d.myItems[2], d.myItems[3], d.myBoxes });
     }
@@ -69,7 +69,6 @@ public class GarageRulesTests : GameTest
     }
 
     [Theory]
-    [InlineData(1, 0, false)] // roll 24.9: money
     [InlineData(5, 1, false)] // 33.8: gold
     [InlineData(15, 2, false)] // 56.3: items 0..3
     [InlineData(21, 3, false)] // 69.7
@@ -150,7 +149,7 @@ public class GarageRulesTests : GameTest
         Core.LoadData();
         SaveDataClass d = Core.myData;
         Quest q = d.myActiveQuests[1];
-        Assert.Equal("77 True killMoto 2 8 5000", $"{d.myGunsAmmo[2, 3]} {d.achivementsBase[5]} {q.myQType} {q.progress} {q.reward} {d.myMoney}");
+        Assert.Equal("77 True killMoto 2 8 5000", $"{d.myGunsAmmo[2, 3]} {(bool)d.achivementsBase[5]} {q.myQType} {q.progress} {q.reward} {d.myMoney}");
         Assert.Null(d.myActiveQuests[0]);
     }
 

@@ -47,7 +47,14 @@ public class GarageTests : GameTest
         Core.playCountAds = 2;
         Ads_Controller.init.playTime = 300;
         Load("Hungar");
-        Assert.True(Active("rateAppPanel"));
+        Run("click RateLaterBtn");
+        Assert.False(Active("rateAppPanel"));
+        Load("Hungar");
+        StringWriter o = Out();
+        Run("click RateBtn");
+        Assert.True(o.ToString().Contains("Open URL: https://") && Disk().settings.rated && !Active("rateAppPanel"));
+        Load("Hungar");
+        Assert.False(Active("rateAppPanel"));
     }
 
     [Fact]
@@ -112,7 +119,7 @@ public class GarageTests : GameTest
     public void G7_BuyItem_spends_money_and_adds_the_item()
     {
         Garage();
-        Run("click BuyItem0Btn", "wait 0.2");
+        Run("click SkipBtn", "click BuyItem0Btn", "wait 0.2");
         Assert.InRange(int.Parse(TextOf("moneyTxt").Replace(",", "")), 3500, 5000);
         SaveDataClass d = Disk();
         Assert.Equal(new[] { 3500, 2 }, new int[] { d.myMoney, d.myItems[0] });
@@ -146,10 +153,10 @@ public class GarageTests : GameTest
     public void G10_Ammunition_sliders_buy_each_shell_at_its_price()
     {
         Garage();
-        Run("click Gun0Btn", "click amoToggle", "call Ammunition.SelectFugasCount 5", "click BuyFugasBtn",
-            "call Ammunition.SelectpodkalCount 2", "click BuyPodkalBtn", "call Ammunition.SelectComulCount 1", "click BuyComulBtn");
-        Assert.Equal("15 7 6", TextOf("ShellCount0") + " " + TextOf("ShellCount1") + " " + TextOf("ShellCount2"));
-        Assert.Equal(4640, (int)Disk().myMoney);
+        Run("click Gun0Btn", "click amoToggle", "slide comullSLider 100", "click BuyComulBtn", "slide fugasSLider 1",
+            "click BuyFugasBtn", "slide podkalSLider 1", "click BuyPodkalBtn");
+        Assert.Equal("11 5 60 0", TextOf("ShellCount0") + " " + TextOf("ShellCount1") + " " + TextOf("ShellCount2") + " " + Find<Slider>("comullSLider").value);
+        Assert.Equal(20, (int)Disk().myMoney);
     }
 
     [Fact]
@@ -244,10 +251,11 @@ public class GarageTests : GameTest
     public void G18_Side_panels_slide_and_links_open()
     {
         Garage();
+        Run("click SkipBtn");
         StringWriter o = Out();
-        Call("ShowHideSidePanel true", "ShowHideSidePanelLeft false", "OpenLink https://a.example/", "OpenUrl https://b.example/");
-        Assert.Equal("SidePanleOpen LeftPanelClose", Find<Animation>("mySidePanelAnim").lastPlayed + " " + Find<Animation>("myLeftSidePanel").lastPlayed);
-        Assert.Contains("Open URL: https://a.example/\nOpen URL: https://b.example/", o.ToString());
+        Run("click SidePanelToggle", "click SidePanelToggle", "click LeftSidePanelToggle");
+        Call("OpenLink https://a.example/", "OpenUrl https://b.example/");
+        Assert.Equal("SidePanel plays SidePanleOpen\nSidePanel plays SidePanleClose\nLeftSidePanel plays LeftPanelOpen\nOpen URL: https://a.example/\nOpen URL: https://b.example/\n", o.ToString());
     }
 
     [Fact]
@@ -255,7 +263,7 @@ public class GarageTests : GameTest
     {
         Garage();
         Core.myData.myMoney = 1234;
-        Run("click PlayBtn");
+        Run("click SkipBtn", "click PlayBtn");
         Assert.Equal("Level", SceneManager.GetActiveScene().name);
         Assert.Equal(1234, (int)Disk().myMoney);
     }

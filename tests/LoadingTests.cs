@@ -7,7 +7,7 @@ using static GarageTests;
 public class LoadingTests : GameTest
 {
     [Fact]
-    public void L1_Start_waits_for_the_permission_then_opens_the_garage_in_the_saved_language()
+    public void L1_L3_Start_waits_for_the_permission_GetWrite_asks_then_opens_the_garage_in_the_saved_language()
     {
         Save(_d => _d.settings.languageSelected = "ru");
         Core.myData = null;
@@ -25,13 +25,5 @@ public class LoadingTests : GameTest
         Run("click LangRu");
         Assert.False(Active("languageSelect"));
         Assert.Equal("ru", Disk().settings.languageSelected);
-    }
-
-    [Fact]
-    public void L3_GetWrite_gets_the_storage_permission()
-    {
-        Load("Loading", 2);
-        Run("click AllowBtn");
-        Assert.True(UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE));
     }
 }

@@ -10,7 +10,7 @@ public class TimeModeTests : GameTest
     {
         PlayerPrefs.SetFloat("TimeLevel0", 50f);
         Garage();
-        Run("call BD_Controller.PostScores Easy 42.5", "click TimeModeBtn", "wait 1");
+        Run("call BD_Controller.PostScores Easy 42.5", "click SkipBtn", "click TimeModeBtn", "wait 1");
         Assert.Equal("World best\n42.5 sec", TextOf("easyBest"));
         Assert.Equal("Your time\n50.0 sec", TextOf("easyScore"));
         Assert.Equal("Your time\n --- sec", TextOf("medScore"));
@@ -23,9 +23,7 @@ public class TimeModeTests : GameTest
     public void T2_PostScores_and_UpdateScores_set_the_world_best()
     {
         Garage();
-        Run("call BD_Controller.PostScores Easy 50", "click TimeModeBtn", "wait 1");
-        Assert.Equal("World best\n50.0 sec", TextOf("easyBest"));
-        Run("click TimeModeCloseBtn", "call BD_Controller.UpdateScores 40 0", "wait 1", "click TimeModeBtn", "wait 1");
+        Run("call BD_Controller.PostScores Easy 50", "call BD_Controller.UpdateScores 40 0", "wait 1", "click SkipBtn", "click TimeModeBtn", "wait 1");
         Assert.Equal("World best\n40.0 sec", TextOf("easyBest"));
     }
 
@@ -36,7 +34,7 @@ public class TimeModeTests : GameTest
         PlayerPrefs.SetFloat("TimeLevel1", 90f);
         PlayerPrefs.SetFloat("TimeLevel2", 180f);
         Garage();
-        Run("click TimeModeBtn", "wait 1", "click ScoresBtn");
+        Run("click SkipBtn", "click TimeModeBtn", "wait 1", "click ScoresBtn");
         Assert.Equal(new[] { "Stars0", "Stars2", "Stars3" }, new[] { Stars("EasyStars"), Stars("MedStars"), Stars("HardStars") });
         PlayerPrefs.SetFloat("TimeLevel0", 9000f);
         Run("click ScoresBtn");
@@ -48,7 +46,7 @@ public class TimeModeTests : GameTest
     {
         PlayerPrefs.SetFloat("TimeLevel0", 70f);
         Garage();
-        Run("call BD_Controller.PostScores Easy 0.1", "call BD_Controller.PostScores Medium 10001", "click TimeModeBtn", "wait 1");
+        Run("call BD_Controller.PostScores Easy 0.1", "call BD_Controller.PostScores Medium 10001", "click SkipBtn", "click TimeModeBtn", "wait 1");
         Assert.Equal(("World best\n70.0 sec", "World best\n0.0 sec"), (TextOf("easyBest"), TextOf("medBest")));
     }
 

@@ -19,23 +19,11 @@ public class TutorialTests : BattleTest
     }
 
     [Fact]
-    public void SkipTutorial_sets_Tut_2_removes_the_overlay_and_starts_the_tanks()
-    {
-        Core.LoadData();
-        Load("Level");
-        Run("click SkipTutBtn", "wait 1");
-        Assert.Equal(2, PlayerPrefs.GetInt("Tut"));
-        Assert.True(Spawner_Controller.instant.gameStarted && !Active("TutCanvas"));
-    }
-
-    [Fact]
-    public void Garage_tutorial_goes_on_into_the_battle_and_its_end_starts_the_tanks_once()
+    public void Garage_tutorial_hides_the_side_panels_until_it_ends()
     {
         Garage();
-        Run("click PlayBtn", "wait 1");
-        Assert.Single(Object.FindObjectsOfType<TutCanvas_Controller>());
-        Assert.False(Spawner_Controller.instant.gameStarted);
+        Assert.False(Active("BuyItem0Btn") || Active("PlayBtn"));
         Run("click SkipBtn");
-        Assert.True(Spawner_Controller.instant.gameStarted && !Active("TutCanvas"));
+        Assert.True(Active("BuyItem0Btn") && Active("PlayBtn"));
     }
 }

@@ -63,8 +63,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredFloat(float _value) => new ObscuredFloat(_value);
         public static implicit operator float(ObscuredFloat _value) => _value.Value;
-
-        public override string ToString() => Value.ToString();
     }
 
     /// <summary>A bool held as hiddenValue = (1 or 0) ^ currentCryptoKey; otherwise as ObscuredInt.</summary>
@@ -84,7 +82,5 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredBool(bool _value) => new ObscuredBool(_value);
         public static implicit operator bool(ObscuredBool _value) => _value.Value;
-
-        public override string ToString() => Value.ToString();
     }
 }

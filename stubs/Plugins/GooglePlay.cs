@@ -82,23 +82,21 @@ public class GooglePlusAPI : Singleton<GooglePlusAPI>
 public class GP_Snapshot
 {
     public string Title;
-    public string Description;
     public DateTime Time;
     public byte[] bytes;
 }
 
 /// <summary>
-/// Saved games kept in persistentDataPath/snapshots.txt, one a line: time ticks, then title, description
-/// and data in base64, tab-separated.
+/// Saved games kept in persistentDataPath/snapshots.txt, one a line: time ticks, then title and data in
+/// base64, tab-separated.
 /// </summary>
 public class GooglePlaySavedGamesManager : Singleton<GooglePlaySavedGamesManager>
 {
     static string FilePath => Path.Combine(Application.persistentDataPath, "snapshots.txt");
 
-    public void CreateNewSnapshot(string _title, string _description, byte[] _data)
+    public void CreateNewSnapshot(string _title, byte[] _data)
     {
-        string line = DateTime.Now.Ticks + "\t" + Encode(_title) + "\t" + Encode(_description) + "\t"
-            + Convert.ToBase64String(_data);
+        string line = DateTime.Now.Ticks + "\t" + Encode(_title) + "\t" + Convert.ToBase64String(_data);
         File.AppendAllLines(FilePath, new[] { line });
         Debug.Log("Google Play: snapshot saved: " + _title);
     }
@@ -124,8 +122,7 @@ public class GooglePlaySavedGamesManager : Singleton<GooglePlaySavedGamesManager
         {
             Time = new DateTime(long.Parse(f[0])),
             Title = Decode(f[1]),
-            Description = Decode(f[2]),
-            bytes = Convert.FromBase64String(f[3])
+            bytes = Convert.FromBase64String(f[2])
         }).ToArray();
     }
 

@@ -18,13 +18,6 @@ public class MB3_MeshBaker : MonoBehaviour
     public void AddDeleteGameObjects(GameObject[] _add, GameObject[] _delete, bool _disableRenderers)
     {
         parts.AddRange(_add);
-        if (_delete != null)
-        {
-            foreach (GameObject part in _delete)
-            {
-                parts.Remove(part);
-            }
-        }
         disableRenderers = _disableRenderers;
     }
 

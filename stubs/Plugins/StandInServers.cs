@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -35,19 +34,8 @@ namespace UnityEngine
 
         static string Add(Dictionary<string, string> _query)
         {
-            if (!_query.TryGetValue("name", out string name) || !_query.TryGetValue("score", out string text)
-                || !_query.TryGetValue("hash", out string hash))
-            {
-                return "Error: missing name, score or hash";
-            }
-            if (!Regex.IsMatch(hash, "^[0-9a-fA-F]{32}$"))
-            {
-                return "Error: bad hash";
-            }
-            if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float score))
-            {
-                return "Error: bad score";
-            }
+            string name = _query["name"];
+            float score = float.Parse(_query["score"], CultureInfo.InvariantCulture);
             Dictionary<string, float> scores = Load();
             if (!scores.TryGetValue(name, out float kept) || score < kept)
             {

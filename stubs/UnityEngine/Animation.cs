@@ -1,27 +1,18 @@
-// Stand-in for Unity's legacy Animation component: plays no curves, remembers the clip it was told to play.
+// Stand-in for Unity's legacy Animation component: plays no curves, logs the clip it is told to play.
 namespace UnityEngine
 {
-    /// <summary>A named animation clip.</summary>
-    public class AnimationClip : Object
-    {
-    }
-
-    /// <summary>Remembers the last clip name played (lastPlayed, stand-in only).</summary>
+    /// <summary>Logs "object plays clip" for each clip played or cross-faded.</summary>
     public class Animation : Behaviour
     {
-        /// <summary>The default clip, played by Play().</summary>
-        public AnimationClip clip;
-        /// <summary>Stand-in only: the name of the last clip played or cross-faded.</summary>
-        public string lastPlayed;
-
+        /// <summary>Plays the default clip.</summary>
         public bool Play()
         {
-            return Play(clip != null ? clip.name : "");
+            return Play("default");
         }
 
         public bool Play(string _name)
         {
-            lastPlayed = _name;
+            Debug.Log(name + " plays " + _name);
             return true;
         }
 

@@ -23,20 +23,9 @@ namespace UnityEngine
     {
     }
 
-    /// <summary>A shader, known by name only.</summary>
-    public class Shader : Object
-    {
-        /// <summary>A shader named _name (every name exists in the stand-in).</summary>
-        public static Shader Find(string _name)
-        {
-            return new Shader { name = _name };
-        }
-    }
-
-    /// <summary>A shader and the main texture's placement.</summary>
+    /// <summary>The main texture's placement.</summary>
     public class Material : Object
     {
-        public Shader shader;
         public Vector2 mainTextureOffset;
         public Vector2 mainTextureScale = new Vector2(1f, 1f);
 
@@ -44,16 +33,10 @@ namespace UnityEngine
         {
         }
 
-        public Material(Shader _shader)
-        {
-            shader = _shader;
-        }
-
-        /// <summary>A copy of _source (name, shader and texture placement).</summary>
+        /// <summary>A copy of _source (name and texture placement).</summary>
         public Material(Material _source)
         {
             name = _source.name;
-            shader = _source.shader;
             mainTextureOffset = _source.mainTextureOffset;
             mainTextureScale = _source.mainTextureScale;
         }
