@@ -200,7 +200,7 @@ public static class GarageScenes
         Build.Set(cam, "amoToggle", amo);
         Build.Set(cam, "myBoxesToggle", boxes);
 
-        // Side panels (each under a holder with its slide animation and toggle), boxes and their reward window.
+        // Side panels (each under a holder with its slide animation and toggle), boxes, the reward window.
         Animation sideHolder = Build.Add<Animation>("SidePanel", canvas);
         Build.Add<Toggle>("SidePanelToggle", sideHolder.transform).onValueChanged.AddListener(cam.ShowHideSidePanel);
         GameObject side = Build.Go("mySidePanel", sideHolder.transform);

@@ -8,9 +8,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The start: registers the scene builders, loads "Loading" and runs the frames, driven by commands read
-/// from standard input one a line (see Run). `call`, `click` and `slide` run during a frame's Update, as Unity's
-/// event system does; a drag is spread over ten frames; after each command one more frame runs so its
-/// effects settle.
+/// from standard input one a line (see Run). `call`, `click` and `slide` run during a frame's Update, as
+/// Unity's event system does; a drag is spread over ten frames; after each command one more frame runs so
+/// its effects settle.
 /// </summary>
 public static class Program
 {
