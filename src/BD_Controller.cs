@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 
 public class BD_Controller : MonoBehaviour {
 
@@ -22,8 +23,8 @@ public class BD_Controller : MonoBehaviour {
 
     public IEnumerator PostScores(string name, float time)
     {
-        string hash = Md5Sum(name + time + secretKey);
-        string post_url = addScoreURL + "name=" + WWW.EscapeURL(name) + "&score=" + time + "&hash=" + hash;
+        string hash = Md5Sum(name + time.ToString(CultureInfo.InvariantCulture) + secretKey);
+        string post_url = addScoreURL + "name=" + WWW.EscapeURL(name) + "&score=" + time.ToString(CultureInfo.InvariantCulture) + "&hash=" + hash;
 
         WWW hs_post = new WWW(post_url);
         yield return hs_post; 
@@ -46,14 +47,15 @@ public class BD_Controller : MonoBehaviour {
         }
         else
         {
-            float res = float.Parse(es_get.text);
+            float res;
+            float.TryParse(es_get.text, NumberStyles.Float, CultureInfo.InvariantCulture, out res);
             if (res <= 0.1f)
                 scoreEasy = PlayerPrefs.GetFloat("TimeLevel0");
             else
             if (res > 10000)
                 scoreEasy = 0;
             else
-                scoreEasy = float.Parse(es_get.text);
+                scoreEasy = res;
         }
         //medium
         WWW ms_get = new WWW(getMed);
@@ -63,14 +65,15 @@ public class BD_Controller : MonoBehaviour {
             Debug.LogError("Get Medium Error: " + ms_get.error);
         }
         else {
-            float res = float.Parse(ms_get.text);
+            float res;
+            float.TryParse(ms_get.text, NumberStyles.Float, CultureInfo.InvariantCulture, out res);
             if (res <= 0.1f)
                 scoreMed = PlayerPrefs.GetFloat("TimeLevel1");
             else
                 if (res > 10000)
                 scoreMed = 0;
             else
-                scoreMed = float.Parse(ms_get.text);
+                scoreMed = res;
         }
         //hard
         WWW hs_get = new WWW(getHard);
@@ -80,14 +83,15 @@ public class BD_Controller : MonoBehaviour {
             Debug.LogError("Get Hard Error: " + hs_get.error);
         }
         else {
-            float res = float.Parse(hs_get.text);
+            float res;
+            float.TryParse(hs_get.text, NumberStyles.Float, CultureInfo.InvariantCulture, out res);
             if (res <= 0.1f)
                 scoreHard = PlayerPrefs.GetFloat("TimeLevel2");
             else
                 if (res > 10000)
                 scoreHard = 0;
             else
-                scoreHard = float.Parse(hs_get.text);
+                scoreHard = res;
         }
 
         StartCoroutine(TimeModeGUI.init.LoadBestScores());
@@ -120,7 +124,8 @@ public class BD_Controller : MonoBehaviour {
         }
         else
         {
-            float res = float.Parse(hs_get.text);
+            float res;
+            float.TryParse(hs_get.text, NumberStyles.Float, CultureInfo.InvariantCulture, out res);
             if (postMyResult < res)
             {
                 StartCoroutine(PostScores(new string[] { "Easy", "Medium", "Hard" }[levelID], postMyResult));

@@ -200,8 +200,8 @@ public class EndGamePanel_Controller : MonoBehaviour
         {
             cur = Mathf.Lerp(cur, expTwo, time);
 
-            statsTxt[5].text = cur.ToString("0.0")+" / "+ (float)((lvlTwo+1) * lvlTwo * 100);
-            expirienceBar.fillAmount = cur / (float)((lvlTwo + 1) * lvlTwo * 100);
+            statsTxt[5].text = cur.ToString("0.0")+" / "+ (float)(lvlTwo * lvlTwo * 100);
+            expirienceBar.fillAmount = cur / (float)(lvlTwo * lvlTwo * 100);
             yield return null;
             time += Time.deltaTime;
         }

@@ -133,9 +133,12 @@ public class GUI_Controller : MonoBehaviour
             itemsCount[i].text = myCoreData.myItems[i].ToString();
         }
 
-        // The volume is recorded once at scene start so VolumeOnOff(true) can restore it after
-        // muting.
-        PlayerPrefs.SetFloat("OldVolume", AudioListener.volume);
+        // The volume is recorded at scene start so VolumeOnOff(true) can restore it after muting;
+        // a scene started muted keeps the volume recorded before.
+        if (AudioListener.volume > 0.01f)
+        {
+            PlayerPrefs.SetFloat("OldVolume", AudioListener.volume);
+        }
         myCamCon = CameraController.init;
     }
 

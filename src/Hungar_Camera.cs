@@ -331,8 +331,9 @@ public class Hungar_Camera : MonoBehaviour
 
     /// <summary>
     /// StopAllCoroutines stops every coroutine on this component, including the intro move, news
-    /// loading, counter animations and the box reward delay. readyToMove is cleared in box view. No
-    /// box is spawned when the player has none.
+    /// loading, counter animations and the box reward delay; back in box view, a reward so cut off
+    /// is rolled at once. readyToMove is cleared in box view. No box is spawned when the player has
+    /// none.
     /// </summary>
     public void SwitchCanToBoxe(bool value)
     {
@@ -342,6 +343,11 @@ public class Hungar_Camera : MonoBehaviour
         readyToMove = !value;
         if (value)
         {
+            // A box opened before the last switch gets the reward that StopAllCoroutines cut off.
+            if (openingBoxStage && !rewardWindow.activeSelf)
+            {
+                StartCoroutine(BoxAnimationDelay(0));
+            }
             if (myCoreData.myBoxes <= 0)
             {
                 return;

@@ -82,6 +82,8 @@ public class Tank_Controller : MonoBehaviour {
     LayerMask myMask;
     int hp;
     bool inFire;
+    /// <summary>Set once the level growth is in the stats, so a pooled tank does not grow again.</summary>
+    bool levelApplied;
     float delayTimer;
     Image myHPImg;
     public bool death;
@@ -136,6 +138,7 @@ public class Tank_Controller : MonoBehaviour {
         bomb
     }
     Coroutine myCor;
+    Coroutine fireCor;
 
     public int GetTankPower()
     {
@@ -176,8 +179,8 @@ public class Tank_Controller : MonoBehaviour {
         Gizmos.DrawWireSphere(boeucladka.position, boeucladka.lossyScale.x);
     }
     /// <summary>
-    /// Resets a pooled tank, applies level scaling, then starts it moving and searching for
-    /// targets.
+    /// Resets a pooled tank, applies level scaling on its first start, then starts it moving and
+    /// searching for targets.
     /// </summary>
     public void InstantiateTank(Vector3 _target)
     {
@@ -219,41 +222,45 @@ public class Tank_Controller : MonoBehaviour {
         // gains (200/20)*2 = 20 for 220, but maxHP 10 gains nothing because 10/20 is 0. Float
         // fields divide exactly: a motocycle with maxSpeed 1 at level 2 gets 1 + 0.1*2 = 1.2, and
         // shootDelay 3 drops to 3 - 0.15*2 = 2.7.
-        switch (myTankType)
+        if (!levelApplied)
         {
-            case TankType.motocycle:
-                maxHP += (maxHP / 20) * tankLevel;
-                baseArmor += (baseArmor / 40) * tankLevel;
-                shootDistance += (shootDistance / 30) * tankLevel;
-                dmg += (dmg / 20) * tankLevel;
-                maxSpeed += (maxSpeed / 10) * tankLevel;
-                acceleration += (acceleration / 10) * tankLevel;
-                scopeSpeed += (scopeSpeed / 20) * tankLevel;
-                turnSpeed += (turnSpeed / 10) * tankLevel;
-                shootDelay -= (shootDelay / 20) * tankLevel;
-                break;
-            case TankType.standart:
-                maxHP += (maxHP / 20) * tankLevel;
-                baseArmor += (baseArmor / 20) * tankLevel;
-                shootDistance += (shootDistance / 20) * tankLevel;
-                dmg += (dmg / 20) * tankLevel;
-                maxSpeed += (maxSpeed / 20) * tankLevel;
-                acceleration += (acceleration / 20) * tankLevel;
-                scopeSpeed += (scopeSpeed / 20) * tankLevel;
-                turnSpeed += (turnSpeed / 20) * tankLevel;
-                shootDelay -= (shootDelay / 20) * tankLevel;
-                break;
-            case TankType.artillery:
-                maxHP += (maxHP / 40) * tankLevel;
-                baseArmor += (baseArmor / 40) * tankLevel;
-                shootDistance += (shootDistance / 20) * tankLevel;
-                dmg += (dmg / 10) * tankLevel;
-                maxSpeed += (maxSpeed / 30) * tankLevel;
-                acceleration += (acceleration / 30) * tankLevel;
-                scopeSpeed += (scopeSpeed / 20) * tankLevel;
-                turnSpeed += (turnSpeed / 30) * tankLevel;
-                shootDelay -= (shootDelay / 20) * tankLevel;
-                break;
+            levelApplied = true;
+            switch (myTankType)
+            {
+                case TankType.motocycle:
+                    maxHP += (maxHP / 20) * tankLevel;
+                    baseArmor += (baseArmor / 40) * tankLevel;
+                    shootDistance += (shootDistance / 30) * tankLevel;
+                    dmg += (dmg / 20) * tankLevel;
+                    maxSpeed += (maxSpeed / 10) * tankLevel;
+                    acceleration += (acceleration / 10) * tankLevel;
+                    scopeSpeed += (scopeSpeed / 20) * tankLevel;
+                    turnSpeed += (turnSpeed / 10) * tankLevel;
+                    shootDelay -= (shootDelay / 20) * tankLevel;
+                    break;
+                case TankType.standart:
+                    maxHP += (maxHP / 20) * tankLevel;
+                    baseArmor += (baseArmor / 20) * tankLevel;
+                    shootDistance += (shootDistance / 20) * tankLevel;
+                    dmg += (dmg / 20) * tankLevel;
+                    maxSpeed += (maxSpeed / 20) * tankLevel;
+                    acceleration += (acceleration / 20) * tankLevel;
+                    scopeSpeed += (scopeSpeed / 20) * tankLevel;
+                    turnSpeed += (turnSpeed / 20) * tankLevel;
+                    shootDelay -= (shootDelay / 20) * tankLevel;
+                    break;
+                case TankType.artillery:
+                    maxHP += (maxHP / 40) * tankLevel;
+                    baseArmor += (baseArmor / 40) * tankLevel;
+                    shootDistance += (shootDistance / 20) * tankLevel;
+                    dmg += (dmg / 10) * tankLevel;
+                    maxSpeed += (maxSpeed / 30) * tankLevel;
+                    acceleration += (acceleration / 30) * tankLevel;
+                    scopeSpeed += (scopeSpeed / 20) * tankLevel;
+                    turnSpeed += (turnSpeed / 30) * tankLevel;
+                    shootDelay -= (shootDelay / 20) * tankLevel;
+                    break;
+            }
         }
 
         // Assigned again because the earlier assignments in this method used the values from
@@ -456,11 +463,11 @@ public class Tank_Controller : MonoBehaviour {
             shootTimer += Time.deltaTime;
             delayTimer += Time.deltaTime;
 
-            // Every 2 s the range and the line of sight are checked again. Losing either one drops
-            // the target and starts a new search.
+            // Every 2 s the target, its range and the line of sight are checked again. Losing any
+            // of them drops the target and starts a new search.
             if (delayTimer > 2)
             {
-                if (Vector3.Distance(transform.position, target.position) > shootDistance)
+                if (target == null || Vector3.Distance(transform.position, target.position) > shootDistance)
                 {
                     StopShooting();
                     return;
@@ -530,6 +537,7 @@ public class Tank_Controller : MonoBehaviour {
         }
         else if (myTankState == TankState.stay)
         {
+            delayTimer += Time.deltaTime;
             if (delayTimer >= 10)
             {
                 SwitchState(TankState.move);
@@ -947,8 +955,8 @@ public class Tank_Controller : MonoBehaviour {
         // While repairing, the agent is off and the obstacle is on, so other tanks path around
         // this one. Each swap has a 0.2 s gap and sets recalculattePath so the spawner recomputes
         // paths. The agent's path is stored here and restored afterwards.
-        myAgent.enabled = false;
         myPath = myAgent.path;
+        myAgent.enabled = false;
         myObtacle.enabled = true;
 
         yield return new WaitForSeconds(0.2f);
@@ -971,6 +979,12 @@ public class Tank_Controller : MonoBehaviour {
 
     IEnumerator TankInFire(Vector3 _pos)
     {
+        if (inFire)
+        {
+            // The fire it replaces was stopped before its end: its effect and count go here.
+            FastPoolManager.GetPool(111).FastDestroy(GetComponentInChildren<FireMark>().gameObject);
+            Player_Controller.init.tankInFire--;
+        }
         inFire = true;
         Player_Controller.init.tankInFire++;
         if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
@@ -1018,8 +1032,12 @@ public class Tank_Controller : MonoBehaviour {
             }
             GetDmgByFire();
         }
-        inFire = false;
-        Player_Controller.init.tankInFire--;
+        // A kill on the last tick has already put the fire out and uncounted it.
+        if (inFire)
+        {
+            inFire = false;
+            Player_Controller.init.tankInFire--;
+        }
         FastPoolManager.GetPool(111).FastDestroy(fxFire);
     }
 
@@ -1055,11 +1073,11 @@ public class Tank_Controller : MonoBehaviour {
                 // Random.Range(0, 10) returns 0 to 9, so only 8 and 9 pass: a 20% chance.
                 if (Random.Range(0, 10) > 7)
                 {
-                    if (myCor != null)
+                    if (fireCor != null)
                     {
-                        StopCoroutine(myCor);
+                        StopCoroutine(fireCor);
                     }
-                    myCor = StartCoroutine(TankInFire(_hitPoint));
+                    fireCor = StartCoroutine(TankInFire(_hitPoint));
                     msg = Localization.getLocalizedString("inFire");
                 }
             }
@@ -1158,6 +1176,7 @@ public class Tank_Controller : MonoBehaviour {
                 GameObject _fi = GetComponentInChildren<FireMark>().gameObject;
                 FastPoolManager.GetPool(111).FastDestroy(_fi);
                 inFire = false;
+                Player_Controller.init.tankInFire--;
             }
             KillTankData();
             if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED)
@@ -1281,6 +1300,8 @@ public class Tank_Controller : MonoBehaviour {
             {
                 GameObject _fi = GetComponentInChildren<FireMark>().gameObject;
                 FastPoolManager.GetPool(111).FastDestroy(_fi);
+                inFire = false;
+                Player_Controller.init.tankInFire--;
             }
             KillTankData();
             StartCoroutine(AchivementCheck());
@@ -1498,6 +1519,7 @@ public class Tank_Controller : MonoBehaviour {
                 GameObject _fi = GetComponentInChildren<FireMark>().gameObject;
                 FastPoolManager.GetPool(111).FastDestroy(_fi);
                 inFire = false;
+                Player_Controller.init.tankInFire--;
             }
             // A kill by a tank goes to killedByTanks and skips KillTankData, so it counts toward
             // no quest or kill achievement.
@@ -1584,11 +1606,11 @@ public class Tank_Controller : MonoBehaviour {
     }
     public void HitBak()
     {
-        if (myCor != null)
+        if (fireCor != null)
         {
-            StopCoroutine(myCor);
+            StopCoroutine(fireCor);
         }
-        myCor = StartCoroutine(TankInFire(toplivnibak.position));
+        fireCor = StartCoroutine(TankInFire(toplivnibak.position));
     }
 
     public void DestroyTank()
@@ -1613,7 +1635,7 @@ public class Tank_Controller : MonoBehaviour {
             Invoke("ReturnToMoving",12);
             return;
         }
-        // Fire and repair share myCor, so starting either one stops whichever is running.
+        // Repair runs in myCor and fire in fireCor, so a track hit restarts only the repair.
         if (myCor != null)
         {
             StopCoroutine(myCor);

@@ -44,9 +44,8 @@ public class Track_Controller : MonoBehaviour {
             lineRanderer.numPositions = positions.Count;
             lineRanderer.SetPositions(pos);
 
-            // With two points or fewer the distance stays 0, so x tiling is 0 until a third point
-            // exists.
-            if (positions.Count > 2)
+            // Sums the gaps between neighbouring points, so two points already give their gap.
+            if (positions.Count > 1)
             {
                 for (int i = 0; i < positions.Count - 1; ++i)
                 {

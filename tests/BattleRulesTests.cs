@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
@@ -70,6 +71,74 @@ public class BattleRulesTests : BattleTest
         Assert.Equal("950", TextOf("HpText"));
     }
 
+    [Fact]
+    public void A_tank_left_without_a_path_drives_on_after_10_s_and_a_hit_there_drops_the_attack()
+    {
+        Tank_Controller tank = Battle();
+        tank.GetComponent<NavMeshAgent>().path = new NavMeshPath();
+        Run("wait 9");
+        float z = tank.transform.position.z;
+        Run("wait 2");
+        Assert.True(tank.transform.position.z < z - 1);
+        // Stopped for over 2 s with no target yet, then hit close to the gun: the roll sends it to
+        // attack, which finds no target and goes back to moving.
+        tank.GetComponent<NavMeshAgent>().path = new NavMeshPath();
+        Run("wait 2.5");
+        tank.transform.position = new Vector3(0, 0, 30);
+        UnityEngine.Random.InitState(1);
+        Run("click ShootBtn", "wait 0.2");
+        Assert.False(tank.AttackState());
+    }
+
+    [Fact]
+    public void A_pooled_elite_tank_gets_its_level_once()
+    {
+        Battle();
+        Tank_Controller elite = FastPoolManager.GetPool(8).FastInstantiate().GetComponent<Tank_Controller>();
+        elite.transform.position = new Vector3(0, 0, 30);
+        elite.InstantiateTank(Vector3.zero);
+        // Back from the pool: armour 30 + 30/20 stays 31, so the gun's 100 deals 69.
+        elite.InstantiateTank(Vector3.zero);
+        Shoot();
+        Assert.Equal(" -69", TextOf("DmgText"));
+    }
+
+    [Fact]
+    public void A_fugas_shell_on_a_track_sets_fire_and_the_repair_still_ends()
+    {
+        // The right track of a tank 1.35 to the right is straight ahead, and 1.5 degrees down hits it.
+        Battle().transform.position = new Vector3(1.35f, 0, 30);
+        Run("click ShellBtn1", "drag 640 360 0 -15", "click ShootBtn");
+        Assert.Equal((1, 1), ((int)P.tankStay, (int)P.tankInFire));
+        Run("wait 11");
+        Assert.Equal(0, (int)P.tankStay);
+    }
+
+    [Fact]
+    public void A_burning_tank_hit_in_the_fuel_again_then_on_a_track_burns_once_to_the_end()
+    {
+        Battle();
+        Tank_Controller tank = FastPoolManager.GetPool(4).FastInstantiate().GetComponent<Tank_Controller>();
+        tank.InstantiateTank(Vector3.zero);
+        // Each shot finds it back where the right track is straight ahead.
+        Action<string> shoot = _line =>
+        {
+            tank.transform.SetPositionAndRotation(new Vector3(1.35f, 0, 30), Quaternion.Euler(0, 180, 0));
+            Run(_line, "wait 3.1");
+        };
+        Run("click ShellBtn1");
+        shoot("click ShootBtn");
+        shoot("click ShootBtn");
+        Assert.Equal(1, (int)P.tankInFire);
+        Assert.Single(UnityEngine.Object.FindObjectsOfType<FireMark>());
+        Run("click ShellBtn0", "drag 640 360 0 -15");
+        shoot("click ShootBtn");
+        Assert.Equal((1, 1), ((int)P.tankStay, (int)P.tankInFire));
+        Run("wait 17");
+        Assert.Equal((0, 0), ((int)P.tankStay, (int)P.tankInFire));
+        Assert.Empty(UnityEngine.Object.FindObjectsOfType<FireMark>());
+    }
+
     [Theory]
     [InlineData(28499, 2)]
     [InlineData(28500, 1)]
@@ -82,6 +151,7 @@ public class BattleRulesTests : BattleTest
         Shoot();
         Run("call Player_Controller.GetHit 5000", "wait 1");
         Assert.Equal("Lv.10", TextOf("Level"));
+        Assert.EndsWith(" / 10000", TextOf("ExpProgress"));
         Assert.Equal(_boxes, (int)Core.myData.myBoxes);
         Assert.Equal(_boxes - 1, (int)Core.myData.myGunsFreePoints[0]);
         Assert.Contains("achievement_veteran", GooglePlayManager.Instance.unlockedAchievements);

@@ -135,13 +135,13 @@ public class BattleTests : BattleTest
     }
 
     [Fact]
-    public void B7_GamePause_stops_time_and_the_sound_toggle_mutes()
+    public void B7_GamePause_stops_time_and_the_sound_toggle_mutes_across_a_restart()
     {
         Battle();
         Run("click PauseBtn", "click SoundToggle");
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(0, AudioListener.volume);
-        Run("click SoundToggle", "click ResumeBtn");
+        Run("click RestartBtn", "wait 0.1", "click PauseBtn", "click SoundToggle", "click ResumeBtn");
         Assert.Equal(1, AudioListener.volume);
         Assert.Equal(1, Time.timeScale);
         Assert.False(Active("PauseMenu"));

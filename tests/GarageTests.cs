@@ -137,6 +137,11 @@ public class GarageTests : GameTest
         Assert.Equal("Reward0", Find<Image>("RewardIcon").sprite.name);
         Run("click RewardOkBtn");
         Assert.True(Active("Box(Clone)"));
+        // The last box opened, then the gun view: its reward comes on the way back.
+        Run("click OpenBoxBtn", "click myBoxesToggle", "wait 2.5");
+        Assert.False(Active("rewardWindow"));
+        Run("click myBoxesToggle", "wait 0.1");
+        Assert.True(Active("rewardWindow"));
     }
 
     [Fact]

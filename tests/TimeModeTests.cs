@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -20,11 +21,12 @@ public class TimeModeTests : GameTest
     }
 
     [Fact]
-    public void T2_PostScores_and_UpdateScores_set_the_world_best()
+    public void T2_PostScores_and_UpdateScores_set_the_world_best_on_a_comma_device()
     {
         Garage();
-        Run("call BD_Controller.PostScores Easy 50", "call BD_Controller.UpdateScores 40 0", "wait 1", "click SkipBtn", "click TimeModeBtn", "wait 1");
-        Assert.Equal("World best\n40.0 sec", TextOf("easyBest"));
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Run("call BD_Controller.PostScores Easy 50.5", "call BD_Controller.UpdateScores 40.5 0", "wait 1", "click SkipBtn", "click TimeModeBtn", "wait 1");
+        Assert.Equal("World best\n40,5 sec", TextOf("easyBest"));
     }
 
     [Fact]
